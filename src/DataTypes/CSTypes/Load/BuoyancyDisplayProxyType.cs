@@ -1,0 +1,33 @@
+using ConSteel.CSv2.Api;
+using ConSteel.ModelObjects.Geometry;
+using ConSteel.ModelObjects.Load;
+using ConSteel.ModelObjects.Tables;
+using TeldaVel.Bridge;
+using Grasshopper.Kernel.Types;
+
+namespace TeldaVel.DataTypes
+{
+    public abstract class LoadDisplayProxy
+    {
+        public double GlobalScalingFactorUsed { get; }
+
+        public LoadDisplayProxy(double globalScalingFactorUsed)
+        {
+            GlobalScalingFactorUsed = globalScalingFactorUsed;
+        }
+
+        private static double _scalingFactor = 1;
+
+        public static double ScalingFactor
+        {
+            get => _scalingFactor;
+            set
+            {
+                if (value != 0)
+                {
+                    _scalingFactor = value;
+                }
+            }
+        }
+    }
+}

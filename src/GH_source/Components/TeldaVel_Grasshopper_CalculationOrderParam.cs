@@ -1,0 +1,8 @@
+namespace TeldaVel.Components.Calculation
+{
+    public enum CalcOrder
+    {
+        FirstOrder = 0,
+        SecondOrder,
+    }
+}

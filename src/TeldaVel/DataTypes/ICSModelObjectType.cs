@@ -1,0 +1,7 @@
+namespace TeldaVel.DataTypes
+{
+    public interface ICSModelObjectType
+    {
+        ConSteel.ModelObjects.ICSModelObject CSModelObjectValue { get; }
+    }
+}
