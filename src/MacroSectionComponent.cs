@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Linq;
 using ConSteel.ModelObjects.Material;
 using ConSteel.ModelObjects.Sections;
-using TeldaVel.DataTypes.Materials;
 using Grasshopper;
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Types;

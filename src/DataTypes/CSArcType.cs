@@ -6,6 +6,7 @@ namespace TeldaVel.DataTypes
     using TeldaVel.DataTypes.General;
     using TeldaVel.Parameters;
     using TeldaVel.Resources.Strings;
+    using Strings = TeldaVel.Resources.Strings;
     using TeldaVel.Util;
     using Grasshopper.Kernel;
     using Grasshopper.Kernel.Types;

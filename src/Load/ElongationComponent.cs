@@ -1,12 +1,9 @@
 using System;
 using System.Windows.Forms;
 using ConSteel.Constants;
-using ConSteel.FileHandling;
 using ConSteel.ModelObjects.General;
 using ConSteel.ModelObjects.Load;
 using ConSteel.ModelObjects.Material;
-using ConSteel.ModelObjects.Nodal;
-using ConSteel.ModelObjects.Section;
 using ConSteel.ModelObjects.Structural;
 using TeldaVel.Components.General;
 using TeldaVel.DataTypes;
@@ -18,10 +15,7 @@ using Rhino.Geometry;
 using System.Linq;
 using ConSteel.ModelObjects.Geometry;
 using ConSteel.ModelObjects.Result;
-using ConSteel.ModelObjects.TimberDesign;
-using ConSteel.SessionData.Dynamic;
 using TeldaVel.Util;
-using Grasshopper.Rhinoceros;
 
 namespace TeldaVel.Components.Load
 {

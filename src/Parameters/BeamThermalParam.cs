@@ -10,7 +10,6 @@ using Rhino.Geometry.Intersect;
 using Grasshopper.GUI.Canvas;
 using System.Windows.Forms;
 using Rhino.DocObjects;
-using ConSteel.Interfaces;
 
 namespace TeldaVel.Parameters
 {

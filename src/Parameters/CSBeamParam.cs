@@ -10,7 +10,6 @@ using GH_IO.Serialization;
 using ConSteel.ModelObjects.Structural;
 using Rhino.ApplicationSettings;
 using ConSteel.ModelObjects;
-using ConSteel.Interfaces;
 
 namespace TeldaVel.Parameters
 {

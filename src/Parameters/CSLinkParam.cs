@@ -9,8 +9,6 @@ using ConSteel.ModelObjects.Structural;
 using Grasshopper.Kernel.Special;
 using ConSteel.ModelObjects.Sections;
 using Rhino.Geometry.Intersect;
-using GH_IO.Types;
-using ConSteel.Interfaces;
 using TeldaVel.Resources.Strings.Param;
 
 namespace TeldaVel.Parameters

@@ -9,7 +9,6 @@ using ConSteel.ModelObjects.Load;
 using Rhino.Geometry.Intersect;
 using Rhino.Collections;
 using ConSteel.ModelObjects.Structural;
-using ConSteel.Interfaces;
 using TeldaVel.Resources.Strings.Loads;
 
 namespace TeldaVel.Parameters

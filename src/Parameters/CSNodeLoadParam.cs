@@ -9,7 +9,6 @@ using ConSteel.ModelObjects.Load;
 using Rhino.Geometry.Intersect;
 using ConSteel.ModelObjects.Structural;
 using Rhino.Collections;
-using ConSteel.Interfaces;
 
 namespace TeldaVel.Parameters
 {

@@ -7,7 +7,6 @@ using ConSteel.ModelObjects.Geometry;
 using GH_IO.Serialization;
 using Rhino.Geometry;
 using Rhino.DocObjects;
-using ConSteel.Interfaces;
 using Grasshopper.Kernel.Parameters;
 
 namespace TeldaVel.Parameters

@@ -8,8 +8,6 @@ using GH_IO.Serialization;
 using ConSteel.ModelObjects.Sections;
 using Rhino.Geometry.Intersect;
 using Rhino.Collections;
-using ConSteel.Interfaces;
-using ConSteel.Tools.Sections;
 
 namespace TeldaVel.Parameters
 {

@@ -6,8 +6,8 @@ using Grasshopper.Kernel;
 using ConSteel.ModelObjects.Geometry;
 using GH_IO.Serialization;
 using ConSteel.ModelObjects.Material;
-using ConSteel.Interfaces;
 using TeldaVel.Resources.Strings.Struct;
+using Steel = TeldaVel.Resources.Strings.Struct.Steel;
 
 namespace TeldaVel.Parameters
 {

@@ -8,8 +8,6 @@ using GH_IO.Serialization;
 using ConSteel.ModelObjects.Structural;
 using Rhino.Geometry.Intersect;
 using ConSteel.ModelObjects;
-using ConSteel.DataSystem.Numerical;
-using ConSteel.Interfaces;
 using TeldaVel.Resources.Strings.Param;
 
 namespace TeldaVel.Parameters

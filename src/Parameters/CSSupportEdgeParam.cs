@@ -8,7 +8,6 @@ using GH_IO.Serialization;
 using ConSteel.ModelObjects.Structural;
 using Rhino.Geometry.Intersect;
 using ConSteel.ModelObjects;
-using ConSteel.Interfaces;
 using TeldaVel.Resources.Strings.Struct;
 
 namespace TeldaVel.Parameters

@@ -6,10 +6,8 @@ using Grasshopper.Kernel;
 using ConSteel.ModelObjects.Geometry;
 using GH_IO.Serialization;
 using ConSteel.ModelObjects.Structural;
-using GH_IO.Types;
 using Rhino.Geometry.Intersect;
 using ConSteel.ModelObjects;
-using ConSteel.Interfaces;
 
 namespace TeldaVel.Parameters
 {

@@ -9,7 +9,6 @@ using ConSteel.ModelObjects.Structural;
 using TeldaVel.DataTypes;
 using Rhino.Geometry.Intersect;
 using Rhino.Collections;
-using ConSteel.Interfaces;
 
 namespace TeldaVel.Parameters
 {

@@ -9,7 +9,6 @@ using ConSteel.ModelObjects.Structural;
 using Rhino.Geometry.Intersect;
 using ConSteel.ModelObjects;
 using Rhino;
-using ConSteel.Interfaces;
 
 namespace TeldaVel.Parameters
 {

@@ -7,7 +7,6 @@ using ConSteel.ModelObjects.Geometry;
 using GH_IO.Serialization;
 using Rhino.Geometry.Intersect;
 using Rhino.Collections;
-using ConSteel.Interfaces;
 using TeldaVel.Resources.Strings.Param;
 using ConSteel.ModelObjects.Structural;
 

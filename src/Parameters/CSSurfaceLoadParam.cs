@@ -5,7 +5,6 @@ using ConSteel.ModelObjects.Geometry;
 using GH_IO.Serialization;
 using ConSteel.ModelObjects.Load;
 using Rhino.Geometry.Intersect;
-using ConSteel.Interfaces;
 
 namespace TeldaVel.Parameters
 {

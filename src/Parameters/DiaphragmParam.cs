@@ -12,7 +12,6 @@ using Rhino.Collections;
 using Rhino;
 using ConSteel.ModelObjects;
 using Rhino.Geometry.Collections;
-using ConSteel.Interfaces;
 
 namespace TeldaVel.Parameters
 {

@@ -4,7 +4,6 @@ using Grasshopper.Kernel;
 using ConSteel.ModelObjects.Geometry;
 using GH_IO.Serialization;
 using ConSteel.ModelObjects.Load;
-using ConSteel.Interfaces;
 
 namespace TeldaVel.Parameters
 {

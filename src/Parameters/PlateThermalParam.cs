@@ -5,7 +5,6 @@ using ConSteel.ModelObjects.Load;
 using TeldaVel.DataTypes;
 using Rhino.Geometry;
 using System;
-using ConSteel.Interfaces;
 using System.Drawing;
 
 namespace TeldaVel.Parameters

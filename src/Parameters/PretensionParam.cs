@@ -6,7 +6,6 @@ using ConSteel.ModelObjects.Geometry;
 using GH_IO.Serialization;
 using ConSteel.ModelObjects.Load;
 using ConSteel.ModelObjects.Structural;
-using ConSteel.Interfaces;
 
 namespace TeldaVel.Parameters
 {

@@ -200,7 +200,7 @@ namespace TeldaVel.Components.Load
                 newVal.LoadCase = loadCase;
                 newVal.StructuralObject = structuralObject;
                 newVal.Point = node;
-                newVal.LocalCoordinateSystem.Value = cs;
+                newVal.LocalCoordinateSystem = cs;
 
                 newVal.DirectionType = dt;
                 newVal.Edge = edge;
@@ -219,7 +219,7 @@ namespace TeldaVel.Components.Load
             {
                 newVal = new NodeLoad(loadCase, structuralObject, node, edge, x, y, z, mx, my, mz, multiplier, eccType, eccY, eccZ, dt, name);
 
-                newVal.LocalCoordinateSystem.Value = cs;
+                newVal.LocalCoordinateSystem = cs;
             }
 
             newVal.SetOwnerGuid(InstanceGuid, true);

@@ -1,4 +1,3 @@
-using ConSteel.ModelComparer.Core;
 using ConSteel.ModelObjects.General;
 using ConSteelObjects = ConSteel.ModelObjects.General;
 using DeconstructStrings = TeldaVel.Resources.Strings.Deconstruct.DeconstructConsteelModel;

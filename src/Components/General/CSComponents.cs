@@ -11,10 +11,8 @@ using Grasshopper.Kernel.Special;
 using Grasshopper;
 using Rhino.Geometry;
 using TeldaVel.Util.ConSteelLibSolver;
-using ConSteelClassLib.Util.Other;
 using ConSteel.ModelObjects.General;
 using Rhino.Display;
-using ConSteel.IO;
 using TeldaVel.DataTypes;
 using TeldaVel.DataTypes.General;
 using Grasshopper.Kernel.Data;
@@ -22,7 +20,6 @@ using Grasshopper.Kernel.Types;
 using Grasshopper.Kernel.Parameters;
 using TeldaVel.Parameters.General;
 using GH_IO.Serialization;
-using TeldaVel.Components.CSControlButtons;
 using MessageBox = System.Windows.Forms.MessageBox;
 
 namespace TeldaVel.Components.General

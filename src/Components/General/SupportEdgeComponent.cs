@@ -1,7 +1,6 @@
 using ConSteel.Constants;
 using ConSteel.ModelObjects.Geometry;
 using ConSteel.ModelObjects.Structural;
-using ConSteel.ModelObjects.SectionProperties;
 using Grasshopper.Kernel;
 using TeldaVel.DataTypes;
 using TeldaVel.Parameters;

@@ -101,7 +101,7 @@ namespace TeldaVel.Components
                 csSupportPlate.Plate = plate;
                 csSupportPlate.Polygon = plate.Polygon;
                 csSupportPlate.Support = supportModelType;
-                csSupportPlate.LocalCoordinateSystem.Value = Adapter.PlaneToPlane(csCoordSys);
+                csSupportPlate.LocalCoordinateSystem = Adapter.PlaneToPlane(csCoordSys);
                 csSupportPlate.DirectionType = directionType;
             }
             else

@@ -1,8 +1,6 @@
 using ConSteel.Constants;
 using ConSteel.ModelObjects.Geometry;
 using ConSteel.ModelObjects.Structural;
-using ConSteel.ModelObjects.SectionProperties;
-using ConSteel.ModelObjects.Views;
 using Grasshopper.Kernel;
 using TeldaVel.DataTypes;
 using TeldaVel.Parameters;

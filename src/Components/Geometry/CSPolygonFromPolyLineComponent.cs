@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using ConSteel.MathObjects;
 using ConSteel.ModelObjects.Geometry;
-using ConSteel.Resources.Parameters;
 using TeldaVel.DataTypes;
 using TeldaVel.Parameters;
 using TeldaVel.Properties;

@@ -7,7 +7,6 @@ using TeldaVel.Parameters;
 using TeldaVel.DataTypes;
 using Rhino.Geometry;
 using TeldaVel.Util;
-using ConSteel.ModelObjects.Enums;
 using GH_IO.Serialization;
 using Grasshopper.Kernel.Special;
 using System.Linq;
@@ -137,7 +136,7 @@ namespace TeldaVel.Components.Load
                 prescDsp.LoadCase = loadCaseObj;
                 prescDsp.StructuralMember = structObj;
                 prescDsp.Point = pointObj;
-                prescDsp.LocalCoordinateSystem.Value = csys;
+                prescDsp.LocalCoordinateSystem = csys;
                 prescDsp.X = (float)d1;
                 prescDsp.Y = (float)d2;
                 prescDsp.Z = (float)d3;
@@ -160,7 +159,7 @@ namespace TeldaVel.Components.Load
                     ZZ = (float)d6,
                     Name = name
                 };
-                prescDsp.LocalCoordinateSystem.Value = csys;
+                prescDsp.LocalCoordinateSystem = csys;
             }
             prescDsp.SetOwnerGuid(InstanceGuid, true);
             return new PrescribedDisplacementType(prescDsp);

@@ -3,7 +3,6 @@ using ConSteel.ModelObjects.Structural;
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Parameters;
 using Grasshopper.Kernel.Types;
-using TeldaVel.Extensions;
 using TeldaVel.DataTypes.General;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using ConSteel.ModelObjects.Structural;
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Parameters;
 using Grasshopper.Kernel.Types;
-using TeldaVel.Extensions;
 using TeldaVel.DataTypes.General;
 using System.Collections.Generic;
 using System.Drawing;

@@ -8,10 +8,10 @@ namespace TeldaVel.DataTypes.General
 
         public PropertyInfo Property { get; }
 
-        public ConSteelPropertyParameter(PropertyInfo property, Grasshopper.Kernel.IGH_Param parameter)
+        public ConSteelPropertyParameter(PropertyInfo propertyInfo, Grasshopper.Kernel.IGH_Param param)
         {
-            Parameter = parameter;
-            Property = property;
+            Parameter = param;
+            Property = propertyInfo;
         }
     }
 }

@@ -11,7 +11,7 @@ using Grasshopper.Kernel.Types;
 using Rhino.Geometry;
 using System;
 using System.Collections.Generic;
-using CSPolygon = ConSteel.ModelObjects.General.Polygon;
+using CSPolygon = ConSteel.ModelObjects.Geometry.Polygon;
 
 namespace TeldaVel.DataTypes
 {

@@ -4,7 +4,6 @@ namespace TeldaVel
 	using Grasshopper.GUI.Canvas;
 	using Grasshopper.Kernel;
 	using Grasshopper.GUI;
-	using Grasshopper.GUI.Canvas.Interaction;
 	using Grasshopper.Kernel.Special;
 	using Grasshopper;
 	using System.Reflection;
@@ -18,7 +17,7 @@ namespace TeldaVel
 	{
 		public override GH_LoadingInstruction PriorityLoad() 
 		{
-			Instances.ComponentServer.AddCategoryIcon( "Pangolin",  Resources.pangolinicon );
+			Instances.ComponentServer.AddCategoryIcon( "Pangolin",  Properties.Resources.pangolinicon );
 		 	Instances.ComponentServer.AddCategorySymbolName( "Pangolin", 'P' );
 			return GH_LoadingInstruction.Proceed;
 		}
@@ -36,7 +35,7 @@ namespace TeldaVel
 
 		public override string Name => "Pangolin";
 
-		public override Bitmap Icon => Resources.pangolinicon;
+		public override Bitmap Icon => Properties.Resources.pangolinicon;
 
 		public override string Description => "Create ConSteel model objects for structural analysis";
 

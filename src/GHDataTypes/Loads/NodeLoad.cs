@@ -10,6 +10,7 @@ using TeldaVel.DataTypes.General;
 using TeldaVel.Parameters;
 using TeldaVel.Parameters.EnumParameters;
 using TeldaVel.Resources.Strings;
+using Strings = TeldaVel.Resources.Strings;
 using TeldaVel.Util;
 using Rhino.Geometry;
 using ConSteel.Constants;

@@ -1,5 +1,4 @@
 using ConSteel.ModelObjects.Structural;
-using TeldaVel.DataTypes.RegionShape.Data;
 using TeldaVel.Properties;
 using TeldaVel.Util;
 using Grasshopper.Kernel;

@@ -5,17 +5,20 @@ using ConSteel.ModelObjects.Structural;
 using TeldaVel.DataTypes.General;
 using TeldaVel.Parameters;
 using TeldaVel.Resources;
+using Strings = TeldaVel.Resources.Strings;
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Parameters;
 using Grasshopper.Kernel.Types;
 using Rhino.Geometry;
 using System.Collections.Generic;
 using System.Drawing;
+using Color = System.Drawing.Color;
 using TeldaVel.Util;
 using ConSteel.Constants;
 using Rhino.Display;
 using Point = Rhino.Geometry.Point;
 using Curve = Rhino.Geometry.Curve;
+using Line = Rhino.Geometry.Line;
 using Plane = ConSteel.MathObjects.Plane;
 
 namespace TeldaVel.DataTypes

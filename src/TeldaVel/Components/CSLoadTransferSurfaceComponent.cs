@@ -6,7 +6,6 @@ using TeldaVel.Resources.Strings.Loads;
 using static TeldaVel.Resources.Strings.Loads.LTS;
 using TeldaVel.Components.General;
 using TeldaVel.Parameters;
-using System.Reflection.ExceptionServices;
 using Grasshopper.Kernel.Types;
 using Rhino.Geometry;
 using Rhino.Geometry.Intersect;
@@ -14,7 +13,6 @@ using ConSteel.ModelObjects.Geometry;
 using TeldaVel.DataTypes;
 using ConSteel.ModelObjects.Structural;
 using ConSteel.Constants;
-using TeldaVel.Attributes.SmartAttributes;
 
 namespace TeldaVel.Components
 {

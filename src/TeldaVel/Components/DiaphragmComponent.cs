@@ -4,21 +4,15 @@ using ConSteel.ModelObjects.Load;
 using TeldaVel.Resources.Strings.Loads;
 using TeldaVel.Components.General;
 using TeldaVel.Parameters;
-using System.Reflection.ExceptionServices;
 using Grasshopper.Kernel.Types;
 using Rhino.Geometry;
 using ConSteel.ModelObjects.Geometry;
 using TeldaVel.DataTypes;
 using ConSteel.ModelObjects.Structural;
 using ConSteel.Constants;
-using TeldaVel.Attributes.SmartAttributes;
 using System.Linq;
-using TeldaVel.Components.External;
 using static TeldaVel.Resources.Strings.Struct.Diaphragm;
-using TeldaVel.Parameters.SmartParameters;
 using Grasshopper.Kernel.Parameters;
-using TeldaVel.Parameters.ParameterCreators;
-using Grasshopper.Kernel.Parameters.Hints;
 
 namespace TeldaVel.Components
 {

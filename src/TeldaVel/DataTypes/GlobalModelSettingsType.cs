@@ -1,6 +1,5 @@
 using ConSteel.ModelObjects.General;
 using Grasshopper.Kernel.Types;
-using TeldaVel.IOConverter;
 using TeldaVel.Util;
 
 namespace TeldaVel.DataTypes

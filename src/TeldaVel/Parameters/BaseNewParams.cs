@@ -6,7 +6,6 @@ using TeldaVel.DataTypes;
 using TeldaVel.Util;
 using ConSteel.ModelObjects;
 using ConSteelClassLib.Serialization.Desc;
-using ConSteelClassLib.Serialization.Partials;
 using Rhino;
 using Rhino.Geometry;
 using System;
@@ -29,8 +28,8 @@ namespace TeldaVel.Parameters
         public IEnumerable<IModelObject> OwnedCSObjects
             => PersistentData.Select(o => o.Value);
 
-        protected BaseCSParam(string name, string nickname, string description, string category, string subcategory, GH_ParamAccess access) 
-            : base(name, nickname, description, category, subcategory)
+        protected BaseCSParam(string name, string nickname, string description, string category, string subCategory, GH_ParamAccess access = GH_ParamAccess.item) 
+            : base(name, nickname, description, category, subCategory)
         {
             Access = access;
         }
@@ -84,8 +83,8 @@ namespace TeldaVel.Parameters
     public abstract class BaseCSPreviewableParam<T, Q> : BaseCSParam<T, Q>, IGH_PreviewObject where T : BaseCSType<Q> where Q : class, IModelObject
     {
 
-        protected BaseCSPreviewableParam(string name, string nickname, string description, string category, string subcategory, GH_ParamAccess access) 
-            : base(name, nickname, description, category, subcategory, access)
+        protected BaseCSPreviewableParam(string name, string nickname, string description, string category, string subCategory, GH_ParamAccess access = GH_ParamAccess.item) 
+            : base(name, nickname, description, category, subCategory, access)
         {
         }
 

@@ -1,4 +1,3 @@
-using ConSteelClassLib.Util.Other;
 using TeldaVel.DataTypes.General;
 using TeldaVel.Parameters;
 using TeldaVel.Parameters.EnumParameters;
@@ -23,6 +22,7 @@ using static TeldaVel.Resources.Strings.Struct.Beam;
 using Arc = ConSteel.ModelObjects.Geometry.Arc;
 using Line = ConSteel.ModelObjects.Geometry.Line;
 using Plane = Rhino.Geometry.Plane;
+using Transform = Rhino.Geometry.Transform;
 
 namespace TeldaVel.DataTypes
 {

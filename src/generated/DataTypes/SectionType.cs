@@ -8,7 +8,6 @@ using ConSteel.ModelObjects.Sections;
 using TeldaVel.DataTypes.General;
 using TeldaVel.Parameters;
 using TeldaVel.Util;
-using TeldaVel.Util.Plugin;
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Parameters;
 using Grasshopper.Kernel.Types;

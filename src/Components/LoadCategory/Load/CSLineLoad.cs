@@ -12,7 +12,6 @@ using TeldaVel.Components.General;
 using System.Drawing;
 using ConSteel.MathObjects;
 using ConSteel.ModelObjects.Geometry;
-using ConSteel.ModelObjects.IO.Model;
 using ConSteel.ModelObjects.Load;
 using ConSteel.ModelObjects.Structural;
 using Plane = Rhino.Geometry.Plane;

@@ -1,7 +1,6 @@
 using TeldaVel.Components.General;
 using TeldaVel.Parameters;
 using Grasshopper;
-using Grasshopper.Getters;
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Attributes;
 using Grasshopper.Kernel.Data;
@@ -13,7 +12,6 @@ using TeldaVel.Resources.Strings.Loads;
 using TeldaVel.Resources.Strings.Param;
 using TeldaVel.Resources.Strings.Struct;
 using static TeldaVel.Resources.Strings.Old.OldComponents;
-using TeldaVel.Utilities;
 using System;
 
 

@@ -1,4 +1,3 @@
-using Grasshopper.Getters;
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Types;
 using TeldaVel.Components.General;
@@ -6,7 +5,6 @@ using TeldaVel.Parameters;
 using System;
 using static TeldaVel.Resources.Strings.Loads.LTS;
 using ConSteel.ModelObjects.Load;
-using ConSteel.Math.LinearAlgebra;
 
 namespace TeldaVel.Components.OldComponents.Obsolete
 {

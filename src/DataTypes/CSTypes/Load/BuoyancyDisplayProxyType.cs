@@ -1,8 +1,5 @@
-using ConSteel.CSv2.Api;
 using ConSteel.ModelObjects.Geometry;
 using ConSteel.ModelObjects.Load;
-using ConSteel.ModelObjects.Tables;
-using TeldaVel.Bridge;
 using Grasshopper.Kernel.Types;
 
 namespace TeldaVel.DataTypes

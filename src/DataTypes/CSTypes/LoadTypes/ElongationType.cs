@@ -83,7 +83,7 @@ namespace TeldaVel.DataTypes
         }
         protected override void DrawViewportWiresDerived(GH_PreviewWireArgs args, Color color)
         {
-            Point3d point = Adapter.Point3dToPoint3d(Value.Beam.LocalCoordinateSystem.O + Value.Beam.LocalCoordinateSystem.Z * -10);
+            Point3d point = Adapter.Point3dToPoint3d(Value.Beam.LocalCoordinateSystem.Value.O + Value.Beam.LocalCoordinateSystem.Value.Z * -10);
             args.Pipeline.Draw2dText("dL = " + Value.DeltaLength.ToString(ConSteel.Constants.Values.NumericFormat) + "mm",
                 color,
                 point, true);

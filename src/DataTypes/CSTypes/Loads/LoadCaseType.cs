@@ -1,8 +1,4 @@
-using ConSteel.CSv2.Api;
 using ConSteel.ModelObjects.Load;
-using ConSteel.ModelObjects.Tables;
-using TeldaVel.Attributes;
-using TeldaVel.Bridge;
 using TeldaVel.DataTypes.General;
 using TeldaVel.Parameters;
 using TeldaVel.Parameters.Calculation.Analysis;

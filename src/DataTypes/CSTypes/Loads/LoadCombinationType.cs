@@ -1,7 +1,4 @@
 using ConSteel.ModelObjects.Load;
-using ConSteel.ModelObjects.Tables;
-using TeldaVel.Attributes;
-using TeldaVel.Bridge;
 using TeldaVel.DataTypes.General;
 using TeldaVel.Parameters;
 using TeldaVel.Parameters.Calculation.Analysis;
@@ -11,7 +8,6 @@ using Grasshopper.Kernel.Parameters;
 using Grasshopper.Kernel.Types;
 using System.Collections.Generic;
 using System.Reflection;
-using gooparameters = TeldaVel.DataTypes.GooParameters;
 
 namespace TeldaVel.DataTypes
 {

@@ -6,9 +6,7 @@ using Grasshopper.Kernel;
 using Grasshopper.Kernel.Parameters;
 using TeldaVel.DataTypes.General;
 using Grasshopper.Kernel.Types;
-using TeldaVel.DataTypes.FromNative.ModelObjects.Structural;
 using TeldaVel.DataTypes;
-using TeldaVel.Util.Nullification;
 using ConSteel.Constants;
 using Rhino.Display;
 

@@ -3,6 +3,7 @@ using Grasshopper.Kernel;
 using TeldaVel.DataTypes;
 using TeldaVel.Parameters.General;
 using TeldaVel.Resources.Strings.Struct;
+using HaunchedMember = TeldaVel.Resources.Strings.Struct.HaunchedMember;
 using Rhino.Geometry;
 using System;
 using System.Drawing;

@@ -2,6 +2,7 @@ using Grasshopper;
 using Grasshopper.Kernel;
 using TeldaVel.DataTypes;
 using TeldaVel.Resources.Strings.Struct;
+using TaperedMember = TeldaVel.Resources.Strings.Struct.TaperedMember;
 using TeldaVel.Util;
 using System.Drawing;
 using System;

@@ -11,6 +11,7 @@ using Grasshopper.Kernel;
 using Grasshopper.Kernel.Parameters;
 using Grasshopper.Kernel.Types;
 using Rhino.Geometry;
+using Transform = Rhino.Geometry.Transform;
 
 using Beam = ConSteel.ModelObjects.Structural.Beam;
 using Edge = TeldaVel.Resources.Strings.Struct.Edge;
@@ -197,7 +198,7 @@ namespace TeldaVel.DataTypes
 
                     SupportType.DrawSupportWires(
                         Value.Support, pl,
-                        args, drawTopFlange: false
+                        args, scaledToView: false
                     );
 
                     args.Pipeline.DrawLine(

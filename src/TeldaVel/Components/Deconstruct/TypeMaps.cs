@@ -31,6 +31,9 @@ using StructuralSupportEdge = ConSteel.ModelObjects.Structural.SupportEdge;
 using StructuralSupportPlate = ConSteel.ModelObjects.Structural.SupportPlate;
 using StructuralSupportPoint = ConSteel.ModelObjects.Structural.SupportPoint;
 using StructuralSupport = ConSteel.ModelObjects.Structural.Support;
+using Layer = ConSteel.ModelObjects.General.Layer;
+using ModelPortion = ConSteel.ModelObjects.General.Portions.ModelPortion;
+using PortionFolder = ConSteel.ModelObjects.General.Portions.PortionFolder;
 
 namespace TeldaVel.Components.Deconstruct;
 

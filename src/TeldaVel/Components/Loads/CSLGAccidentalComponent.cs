@@ -2,18 +2,16 @@ using System;
 using System.Linq;
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Types;
-using ConSteel.ReadTool.Interface;
 using ConSteel.ModelObjects;
 using ConSteel.ModelObjects.General;
 using ConSteel.ModelObjects.Load;
 using ConSteel.ModelObjects.Load.LoadGroupData;
-using Pangolin.Components.Parameters;
-using Pangolin.Components.Types;
 using TeldaVel.Components.General;
 using TeldaVel.Parameters;
 using TeldaVel.DataTypes;
 using TeldaVel.DataTypes.General;
 using TeldaVel.Resources;
+using Strings = TeldaVel.Resources.Strings;
 
 namespace TeldaVel.Components.Load
 {

@@ -3,7 +3,6 @@
 using System;
 using System.Drawing;
 using ConSteel.Constants;
-using ConSteel.Constants.UIConverters;
 using ConSteel.ModelObjects;
 using ConSteel.ModelObjects.Load.LoadGroupData;
 using TeldaVel.Components.General;

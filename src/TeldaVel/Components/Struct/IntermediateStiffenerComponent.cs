@@ -7,6 +7,7 @@ using System;
 using System.Drawing;
 using System.Linq;
 using ConSteel;
+using Constants = ConSteel.Constants;
 
 namespace TeldaVel.Components
 {

@@ -9,7 +9,7 @@ using System.Linq;
 using static TeldaVel.Resources.Strings.Struct.Section;
 using ConSteel.ModelObjects.Sections;
 using ConSteel.ModelObjects.Material;
-using ConSteel.ModelObjects.Sections.SectionBank;
+using static ConSteel.ModelObjects.Sections.SectionBank;
 using ConSteel.ModelObjects.General;
 
 namespace TeldaVel.Components

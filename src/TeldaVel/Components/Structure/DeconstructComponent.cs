@@ -6,7 +6,6 @@ using TeldaVel.Components.DynamicComponent;
 using TeldaVel.Components.General;
 using TeldaVel.Parameters;
 using TeldaVel.Resources.Strings.Deconstruct;
-using TeldaVel.Resources.Strings.Struct.DataTypes;
 using Grasshopper;
 using Grasshopper.GUI;
 using Grasshopper.GUI.Canvas;

@@ -6,12 +6,13 @@ using TeldaVel.Parameters;
 using TeldaVel.Properties;
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Types;
+using TeldaVel.DataTypes;
 using TeldaVel.DataTypes.Structure;
 using System.Linq;
 using SectionStrings = TeldaVel.Resources.Strings.Struct.Section;
 
 namespace TeldaVel.Components.Structure {
-    class RCMacroComponent : BaseMacroComponent {
+    public class RCMacroComponent : BaseMacroComponent {
         private static IReadOnlyDictionary<SectionMacroCode, MacroDesc> RCMacroTypes
             => SectionMacroDescriptor.Instance.Macros
                 .Where(kv => typeof(IRCSelfBuild).IsAssignableFrom(kv.Value.SectionMacroType) && !kv.Value.MacroAttribute.Hidden)

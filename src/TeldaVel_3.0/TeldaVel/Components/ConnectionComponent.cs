@@ -1,9 +1,7 @@
 using ConSteel.Connection;
 using ConSteel.Serialization;
-using ConSteel.Serialization.DBSerializer;
 using ConSteelClassLib.Serialization.Desc;
 using ConSteelClassLib.Serialization.Errors;
-using ConSteelClassLib.Serialization.Import;
 using Grasshopper.Kernel;
 using TeldaVel.Resources.Strings.General;
 using System;
@@ -15,7 +13,6 @@ using TeldaVel.DataTypes.General;
 using TeldaVel.Parameters;
 using TeldaVel.Parameters.General;
 using TeldaVel.Util;
-using GH_IO.Types;
 using ModelComparer.Diffs;
 using Grasshopper.Kernel.Types;
 using Grasshopper.Kernel.Data;
@@ -68,6 +65,9 @@ namespace TeldaVel.Components
 		private bool saveFileOverrideFromGUI = false;
 		private bool executeDescriptFromGUI = false;
 		private Exception lastProblem;
+		private Action<Dictionary<Guid, ISerializable>, IModelObject> bh => ( objects, duplicate ) =>
+			DuplicateGuidHandler( AddRuntimeMessage, objects[ duplicate.InstanceGuid ] as IModelObject, duplicate );
+		private Action<Dictionary<Guid, ISerializable>, IModelObject> bi => bh;
 
 		public static Guid ComponentGuidStatic => new Guid( ConnectionComponentNames.Component_Guid );
 		public override Guid ComponentGuid => ComponentGuidStatic;

@@ -10,10 +10,7 @@ using ConSteelClassLib;
 using GH_IO.Serialization;
 
 using ConSteel.ModelObjects.Material;
-using ConSteel.ModelObjects.Geometry.Extrusions;
 using ConSteel.ModelObjects;
-using ConSteel.Plugins.Columns;
-using ConSteel.Plugins.IO;
 
 using TeldaVel.Components.General;
 using TeldaVel.Util;

@@ -10,7 +10,6 @@ using TeldaVel.Components.General;
 using ConSteel.ModelObjects.General;
 using System.IO;
 using ConSteel.ModelObjects;
-using TeldaVel.Misc;
 using ConSteel.Serialization.CSDBDeserialization;
 using ConSteelClassLib.Serialization.Errors;
 

@@ -6,13 +6,7 @@ using TeldaVel.Components.Deconstruct;
 using Grasshopper;
 using TeldaVel.Resources.Strings.Deconstruct;
 using TeldaVel.Parameters;
-using ConSteel.ModelObjects.Structure.Prevailing.Complex.Section;
-using ConSteel.ModelObjects.Structure.Prevailing.Complex;
-using TeldaVel.Utilities;
-using ConSteel.ModelObjects.Structure.Prevailing.Complex.Material;
 using TeldaVel.Resources.Strings.Struct;
-using ConSteel.ModelObjects.Structure.Prevailing;
-using TeldaVel.Utils;
 using StringsOld = TeldaVel.Resources.Strings.Old.OldComponents;
 
 #pragma warning disable CS0618 // Type or member is obsolete

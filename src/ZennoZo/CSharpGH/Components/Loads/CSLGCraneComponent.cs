@@ -1,16 +1,14 @@
 using System;
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Types;
-using ConSteel.ReadTool.Interface;
 using ConSteel.ModelObjects;
 using ConSteel.ModelObjects.General;
 using ConSteel.ModelObjects.Load;
 using ConSteel.ModelObjects.Load.LoadGroupData;
-using Pangolin.Components.Parameters;
-using Pangolin.Components.Types;
 using TeldaVel.DataTypes;
 using TeldaVel.DataTypes.General;
 using TeldaVel.Resources;
+using Strings = TeldaVel.Resources.Strings;
 
 namespace TeldaVel.Components.Load
 {

@@ -1,19 +1,17 @@
 using System;
 using System.Linq;
 using Grasshopper.Kernel;
-using ConSteel.ReadTool.Interface;
 using ConSteel.ModelObjects;
 using ConSteel.ModelObjects.General;
 using ConSteel.ModelObjects.Load;
 using ConSteel.ModelObjects.Result;
 using ConSteel.ModelObjects.Structural;
-using Pangolin.Components.Parameters;
-using Pangolin.Components.Types;
 using TeldaVel.Components.General;
 using TeldaVel.Parameters;
 using TeldaVel.DataTypes;
 using TeldaVel.DataTypes.General;
 using TeldaVel.Resources;
+using Strings = TeldaVel.Resources.Strings;
 using Rhino.Geometry;
 using TeldaVel.Parameters.Result;
 

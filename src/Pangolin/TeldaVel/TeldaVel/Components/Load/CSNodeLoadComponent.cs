@@ -4,7 +4,6 @@ using Grasshopper.Kernel;
 using Grasshopper.Kernel.Types;
 using Rhino.Geometry;
 using ConSteel.Constants;
-using ConSteel.ModelObjects.Calculation.Model.Base;
 using ConSteel.ModelObjects.Geometry;
 using ConSteel.ModelObjects.Load;
 using ConSteel.ModelObjects.Structural;
@@ -221,7 +220,7 @@ namespace TeldaVel.Components.Load
                 csObject.LoadCase = lc;
                 csObject.StructuralObject = structuralObject;
                 csObject.Point = Node;
-                csObject.LocalCoordinateSystem.Value = lcs;
+                csObject.LocalCoordinateSystem = lcs;
                 csObject.DirectionType = directionType;
                 csObject.Edge = edge;
                 csObject.X = _X; csObject.Y = _Y; csObject.Z = _Z; csObject.Mx = _Mx; csObject.My = _My; csObject.Mz = _Mz;
@@ -249,7 +248,7 @@ namespace TeldaVel.Components.Load
                    _ecc_z,
                    directionType,
                    name);
-                csObject.LocalCoordinateSystem.Value = lcs;
+                csObject.LocalCoordinateSystem = lcs;
             }
             
             csObject.SetOwnerGuid(InstanceGuid, true);

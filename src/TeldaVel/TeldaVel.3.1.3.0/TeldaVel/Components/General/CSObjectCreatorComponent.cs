@@ -53,7 +53,7 @@ namespace TeldaVel.Components.General {
         public void a_SendPipeClicked(object sender, EventArgs e) {
             if (GH_DocumentRoot != null) {
                 var ioController = IOController.GetInstance(GH_DocumentRoot);
-                ioController.SendThroughPipe(collectionGuid: null);
+                ioController.SendThroughPipe();
             }
         }
 

@@ -1,6 +1,7 @@
 using ConSteel.ModelObjects.Structural;
 
 using TeldaVel.DataTypes.General;
+using TeldaVel.Parameters;
 using TeldaVel.Util;
 
 using Grasshopper.Kernel;

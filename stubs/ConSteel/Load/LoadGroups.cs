@@ -1,0 +1,97 @@
+// Stand-in for ConSteel's load groups and their factors (ConSteel.ModelObjects.Load.LoadGroupData), written from TeldaVel's callers.
+using ConSteel.Constants;
+using ConSteel.ModelObjects.General;
+
+namespace ConSteel.ModelObjects.Load.LoadGroupData
+{
+    public abstract class LoadGroup : ModelObject
+    {
+    }
+
+    public class Permanent : LoadGroup
+    {
+        public Permanent(string name) { Name = name; }
+    }
+
+    public class Accidental : LoadGroup
+    {
+        public Accidental(string name) { Name = name; }
+    }
+
+    public class AccidentalSnow : LoadGroup
+    {
+        public AccidentalSnow(string name) { Name = name; }
+    }
+
+    // ψ0, ψ1, ψ2 of the variable kinds: CombinationFactor, FrequentLoadFactor, QuasiPermanentFactor
+    public class Variable : LoadGroup
+    {
+        public Variable(float combinationFactor, float frequentLoadFactor, float quasiPermanentFactor, bool combinableCases, string name)
+        {
+            CombinationFactor = combinationFactor; FrequentLoadFactor = frequentLoadFactor; QuasiPermanentFactor = quasiPermanentFactor;
+            CombinableCases = combinableCases; Name = name;
+        }
+        public float CombinationFactor { get; set; }
+        public float FrequentLoadFactor { get; set; }
+        public float QuasiPermanentFactor { get; set; }
+        public bool CombinableCases { get; set; }
+    }
+
+    public class Meteorological : LoadGroup
+    {
+        public Meteorological(float combinationFactor, float frequentLoadFactor, float quasiPermanentFactor, bool combinableCases, string name)
+        {
+            CombinationFactor = combinationFactor; FrequentLoadFactor = frequentLoadFactor; QuasiPermanentFactor = quasiPermanentFactor;
+            CombinableCases = combinableCases; Name = name;
+        }
+        public float CombinationFactor { get; set; }
+        public float FrequentLoadFactor { get; set; }
+        public float QuasiPermanentFactor { get; set; }
+        public bool CombinableCases { get; set; }
+    }
+
+    public class Snow : LoadGroup
+    {
+        public Snow(float combinationFactor, float frequentLoadFactor, float quasiPermanentFactor, string name)
+        {
+            CombinationFactor = combinationFactor; FrequentLoadFactor = frequentLoadFactor; QuasiPermanentFactor = quasiPermanentFactor; Name = name;
+        }
+        public float CombinationFactor { get; set; }
+        public float FrequentLoadFactor { get; set; }
+        public float QuasiPermanentFactor { get; set; }
+    }
+
+    public class Wind : LoadGroup
+    {
+        public Wind(float combinationFactor, float frequentLoadFactor, float quasiPermanentFactor, string name)
+        {
+            CombinationFactor = combinationFactor; FrequentLoadFactor = frequentLoadFactor; QuasiPermanentFactor = quasiPermanentFactor; Name = name;
+        }
+        public float CombinationFactor { get; set; }
+        public float FrequentLoadFactor { get; set; }
+        public float QuasiPermanentFactor { get; set; }
+    }
+
+    public class Crane : LoadGroup
+    {
+        public Crane(float safetyFactor, float combinationFactor, float frequentLoadFactor, float quasiPermanentFactor, string name)
+        {
+            SafetyFactor = safetyFactor; CombinationFactor = combinationFactor; FrequentLoadFactor = frequentLoadFactor;
+            QuasiPermanentFactor = quasiPermanentFactor; Name = name;
+        }
+        public float SafetyFactor { get; set; }
+        public float CombinationFactor { get; set; }
+        public float FrequentLoadFactor { get; set; }
+        public float QuasiPermanentFactor { get; set; }
+    }
+
+    public class Fire : LoadGroup
+    {
+        public Fire(bool fire_Expansion, eFireCombinationFacQ1 fireCombinationFacQ1, string name)
+        {
+            Fire_Expansion = fire_Expansion; FireCombinationFacQ1 = fireCombinationFacQ1; Name = name;
+        }
+        public bool Fire_Expansion { get; set; }
+        public eFireCombinationFacQ1 FireCombinationFacQ1 { get; set; }
+    }
+}
