@@ -8,7 +8,6 @@ using Rhino.DocObjects.Tables;
 using ConSteel.ModelObjects.Geometry;
 using GH_IO.Serialization;
 using ConSteel.ModelObjects.Structural;
-using Rhino.ApplicationSettings;
 using ConSteel.ModelObjects;
 
 namespace TeldaVel.Parameters

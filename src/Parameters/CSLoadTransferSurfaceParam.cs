@@ -7,7 +7,6 @@ using ConSteel.ModelObjects.Geometry;
 using GH_IO.Serialization;
 using ConSteel.ModelObjects.Load;
 using Rhino.Geometry.Intersect;
-using Rhino.Collections;
 using ConSteel.ModelObjects.Structural;
 using TeldaVel.Resources.Strings.Loads;
 

@@ -7,7 +7,6 @@ using ConSteel.ModelObjects.Geometry;
 using GH_IO.Serialization;
 using ConSteel.ModelObjects.Sections;
 using Rhino.Geometry.Intersect;
-using Rhino.Collections;
 
 namespace TeldaVel.Parameters
 {

@@ -6,7 +6,6 @@ using Grasshopper.Kernel;
 using ConSteel.ModelObjects.Geometry;
 using GH_IO.Serialization;
 using Rhino.Geometry.Intersect;
-using Rhino.Collections;
 using TeldaVel.Resources.Strings.Param;
 using ConSteel.ModelObjects.Structural;
 

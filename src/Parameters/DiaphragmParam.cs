@@ -8,7 +8,6 @@ using GH_IO.Serialization;
 using ConSteel.ModelObjects.Structural;
 using TeldaVel.DataTypes;
 using Rhino.Geometry.Intersect;
-using Rhino.Collections;
 using Rhino;
 using ConSteel.ModelObjects;
 using Rhino.Geometry.Collections;

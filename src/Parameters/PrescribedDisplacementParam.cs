@@ -6,7 +6,6 @@ using GH_IO.Serialization;
 using ConSteel.ModelObjects.Load;
 using Rhino.Geometry.Intersect;
 using ConSteel.ModelObjects.Structural;
-using Rhino.Collections;
 
 namespace TeldaVel.Parameters
 {

@@ -7,7 +7,6 @@ using Rhino.Display;
 using Rhino.Geometry;
 using GH_IO;
 using GH_IO.Serialization;
-using Rhino.DocObjects.Custom;
 using System.Windows.Forms;
 using ConSteelClassLib.Serialization.SerializationAtrributes;
 

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using Rhino;
 using Rhino.Display;
 using Rhino.DocObjects;
-using Rhino.Collections;
-using Rhino.FileIO;
 using Rhino.Geometry;
 using Grasshopper.Kernel;
 

@@ -1,5 +1,4 @@
 using Grasshopper.Kernel;
-using Rhino.Render;
 using System;
 using System.Windows.Forms;
 

@@ -9,8 +9,8 @@ namespace Rhino
     public class RhinoDoc
     {
         internal RhinoDoc() { }
-        // no Rhino document is open in the stand-in host
-        public static RhinoDoc ActiveDoc => null;
+        // the stand-in host has one document, with no view
+        public static RhinoDoc ActiveDoc { get; } = new RhinoDoc();
         public double ModelAbsoluteTolerance { get; set; } = 0.001;
         public ViewTable Views { get; } = new ViewTable();
     }
@@ -21,7 +21,7 @@ namespace Rhino.DocObjects.Tables
     public class ViewTable
     {
         internal ViewTable() { }
-        public RhinoView ActiveView { get; set; }
+        public RhinoView ActiveView => null;
     }
 }
 
@@ -78,11 +78,3 @@ namespace Rhino.Display
         public void EnableDepthTesting(bool enable) { }
     }
 }
-
-// Namespaces TeldaVel only imports; a namespace reaches the compiled assembly only through a type, so each holds an empty internal one.
-namespace Rhino.ApplicationSettings { internal static class NamespaceMarker { } }
-namespace Rhino.Collections { internal static class NamespaceMarker { } }
-namespace Rhino.DocObjects.Custom { internal static class NamespaceMarker { } }
-namespace Rhino.FileIO { internal static class NamespaceMarker { } }
-namespace Rhino.Render { internal static class NamespaceMarker { } }
-namespace Rhino.Runtime { internal static class NamespaceMarker { } }

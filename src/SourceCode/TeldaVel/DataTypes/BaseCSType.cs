@@ -4,7 +4,6 @@ using System.Windows;
 using System;
 using Grasshopper.Kernel.Types;
 using Rhino.Geometry;
-using Rhino.Runtime;
 using System.Collections.Generic;
 using TeldaVel.DataTypes.General;
 using TeldaVel.Util;

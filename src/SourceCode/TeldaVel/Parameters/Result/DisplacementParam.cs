@@ -1,4 +1,3 @@
-using Rhino.FileIO;
 using System;
 using System.Drawing;
 
