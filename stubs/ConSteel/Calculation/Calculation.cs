@@ -19,5 +19,6 @@ namespace ConSteel.ModelObjects.Calculation.Design
 
     public class DesignSettings : ModelObject
     {
+        public DesignOrder DesignOrder { get; set; }
     }
 }

@@ -78,6 +78,24 @@ namespace TeldaVel.Resources.Strings.Calculation {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to 44663cb0-2fab-44d1-b599-b6c565cf062b.
+        /// </summary>
+        internal static string DesignSettingsComponent_Guid {
+            get {
+                return ResourceManager.GetString("DesignSettingsComponent_Guid", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to e8169b4d-de36-4d84-b14a-ff49aea43a85.
+        /// </summary>
+        internal static string DesignSettingsComponent_Guid_3_1 {
+            get {
+                return ResourceManager.GetString("DesignSettingsComponent_Guid_3_1", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Settings for the design checks of a ConSteel model..
         /// </summary>
         internal static string DesignSettings_Description {

@@ -105,6 +105,33 @@ namespace TeldaVel.Resources.Strings.Old {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Creates the design settings with the old calculation order; this old component is replaced by Design Settings..
+        /// </summary>
+        internal static string DesignSettingsComponent_Description {
+            get {
+                return ResourceManager.GetString("DesignSettingsComponent_Description", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Design Settings.
+        /// </summary>
+        internal static string DesignSettingsComponent_Name {
+            get {
+                return ResourceManager.GetString("DesignSettingsComponent_Name", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to DS.
+        /// </summary>
+        internal static string DesignSettingsComponent_NickName {
+            get {
+                return ResourceManager.GetString("DesignSettingsComponent_NickName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Any change of the data on this input makes the component read the model again..
         /// </summary>
         internal static string ExpirationParameter_Description {
