@@ -94,12 +94,12 @@ namespace TeldaVel.Tests
             return (doc, model);
         }
 
-        static T PlaceOnBeam<T>(GH_Document doc, DeconstructConsteelModel model, params string[] order) where T : IGH_Component, new()
+        static T PlaceOnBeam<T>(GH_Document doc, DeconstructConsteelModel model, string order = null) where T : IGH_Component, new()
         {
             var c = doc.Place<T>();
             c.Params.Input[0].AddSource(model.Params.Output.Single(o => o.Name == "Beams"));
             if (c.Params.Input.Count > 1) c.Params.Input[1].AddSource(model.Params.Output.Single(o => o.Name == "Load Combinations"));
-            if (order.Length > 0) c.Set(2, order);
+            if (order != null) c.Set(2, order);
             return c;
         }
 
@@ -160,8 +160,7 @@ namespace TeldaVel.Tests
         public void DisplacementResultGivesTheStoredFirstOrSecondOrderValues()
         {
             var (doc, model) = LoadModel(true);
-            var first = PlaceOnBeam<DisplacementResultComponent>(doc, model);
-            var second = PlaceOnBeam<DisplacementResultComponent>(doc, model, "SecondOrder");
+            DisplacementResultComponent first = PlaceOnBeam<DisplacementResultComponent>(doc, model), second = PlaceOnBeam<DisplacementResultComponent>(doc, model, "SecondOrder");
             doc.Solve();
 
             Assert.Equal(new[] { 0.0, 1.0 }, Numbers(first, 0));
@@ -175,8 +174,7 @@ namespace TeldaVel.Tests
         public void InternalForceResultGivesTheStoredFirstOrSecondOrderForces()
         {
             var (doc, model) = LoadModel(true);
-            var first = PlaceOnBeam<InternalForceResultComponent>(doc, model);
-            var second = PlaceOnBeam<InternalForceResultComponent>(doc, model, "SecondOrder");
+            InternalForceResultComponent first = PlaceOnBeam<InternalForceResultComponent>(doc, model), second = PlaceOnBeam<InternalForceResultComponent>(doc, model, "SecondOrder");
             doc.Solve();
 
             Assert.Equal(new[] { 0.0, 1.0 }, Numbers(first, 0));
@@ -240,7 +238,6 @@ namespace TeldaVel.Tests
             unscaled.Set(1, 0.5);
             var beamMesh = PlaceOnBeam<GetBeamMeshComponent>(doc, model);
             doc.Solve();
-
             // the stored displacements (1, 3, -5) mm at the start and (2, 4, -6) mm at the end of the 4000 mm beam
             void AssertMoved(IGH_Component displaced, double scale)
             {
