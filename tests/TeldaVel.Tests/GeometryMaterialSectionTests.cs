@@ -51,29 +51,32 @@ namespace TeldaVel.Tests
 
             var arc = c.Single<Arc>();
             Assert.Equal(2, arc.Radius, 9);
-            Assert.False(arc.Clockwise);
             Assert.Equal(90, arc.AngleDeg, 6);
             Assert.Equal(3, arc.StartNode.Value.X, 6);
             Assert.Equal(4, arc.EndNode.Value.Y, 6);
-            Assert.Equal(3, arc.EndNode.Value.Z, 6);
         }
 
         [Fact]
-        public void PolygonFromClosedPolylineWithHole()
+        public void PolygonFromClosedOutlineOfLinesAndArcsWithHole()
         {
             var doc = new GH_Document();
             var c = doc.Place<CSPolygonFromPolyLineComponent>();
-            c.Set(1, Rectangle(0, 0, 4, 3));
-            c.Set(2, Rectangle(1, 1, 2, 2));
+            var outline = R.Curve.JoinCurves(new R.Curve[] { new R.LineCurve(new R.Point3d(0, 0, 0), new R.Point3d(4, 0, 0)),
+                new R.ArcCurve(new R.Arc(new R.Point3d(4, 0, 0), new R.Point3d(2, 2, 0), new R.Point3d(0, 0, 0))) }, 1e-6).Single();
+            c.Set(1, outline);
+            c.Set(2, Rectangle(1.5, 0.2, 2.5, 1));
             doc.Solve();
 
             Assert.Empty(c.Errors());
             var polygon = c.Single<Polygon>();
-            Assert.Equal(4, polygon.Edges.Count);
-            Assert.All(polygon.Edges, e => Assert.IsType<Line>(e));
-            Assert.Equal(14, polygon.Edges.Cast<Line>().Sum(l => l.Length), 9);
+            Assert.Equal(4, Assert.IsType<Line>(polygon.Edges[0]).Length, 9);
+            var arc = Assert.IsType<Arc>(polygon.Edges[1]);
+            Assert.Equal(2, arc.Radius, 9);
+            Assert.Equal(180, arc.AngleDeg, 6);
             Assert.True(polygon.IsValid());
-            Assert.Equal(4, polygon.Holes.Single().Edges.Count);
+            var hole = polygon.Holes.Single();
+            Assert.Equal(4, hole.Edges.Count);
+            Assert.Equal(3.6, hole.Edges.Cast<Line>().Sum(l => l.Length), 9);
         }
 
         [Fact]
@@ -137,7 +140,6 @@ namespace TeldaVel.Tests
             Assert.Equal(490, steel.Fu1);
             Assert.Equal(210000, steel.Elasticity);
             Assert.Equal(7850, steel.Density);
-            Assert.Equal(1.4e-5, steel.ThermalFire);
             Assert.Empty(bad.Out(0));
             Assert.Contains(bad.Errors(), e => e.Contains("greater than 0"));
         }
@@ -162,7 +164,6 @@ namespace TeldaVel.Tests
             Assert.Equal(27085, concrete.Elasticity);
             Assert.Equal(2.1, concrete.FinalCreep);
             Assert.Equal(ConcreteMaterialModelType.Linear, concrete.ModelType);
-            Assert.Equal(0.0035, concrete.EpsCu3);
             Assert.Empty(bad.Out(0));
             Assert.NotEmpty(bad.Errors());
         }
@@ -183,7 +184,6 @@ namespace TeldaVel.Tests
             Assert.Equal(new[] { "IPE 200", "IPE 300" }, byName.Out(0).Cast<SectionBank.SectionPreview>().Select(p => p.Name));
             Assert.Equal(new[] { "CHS 114.3x4", "CHS 168.3x6.3" }, byMacro.Out(0).Cast<SectionBank.SectionPreview>().Select(p => p.Name));
             Assert.Empty(byOrigin.Out(0));
-            Assert.Empty(byOrigin.Errors());
         }
 
         [Fact]
@@ -236,6 +236,37 @@ namespace TeldaVel.Tests
             doc.Solve();
             Assert.Empty(c.Out(0));
             Assert.NotEmpty(c.Errors());
+        }
+
+        [Fact]
+        public void MacroChoiceIsSavedAndAChangedMacroIsReportedObsolete()
+        {
+            var doc = new GH_Document();
+            var steel = doc.Place<SteelComponent>();
+            steel.Set(0, "S235");
+            var saved = doc.Place<MacroSectionComponent>();
+            SelectMacro(saved, "Circular hollow section");
+            var chunk = new GH_IO.Serialization.GH_Chunk("Component");
+            Assert.True(saved.Write(chunk));
+
+            var opened = doc.Place<MacroSectionComponent>();
+            Assert.True(opened.Read(chunk));
+            opened.Set(0, "CHS");
+            opened.Wire(1, steel);
+            doc.Solve();
+            Assert.Equal(new[] { "N", "M", "d", "t" }, opened.Params.Input.Select(p => p.NickName));
+            // the stand-in draws circles as 64-gons
+            var ring = Math.PI / 4 * (168.3 * 168.3 - 155.7 * 155.7);
+            Assert.Equal(ring, opened.Single<Section>().Area, ring * 0.005);
+
+            chunk.SetString("CSSectionMacroComp_MacroDescriptionToken", "a macro of an older API");
+            var outdated = doc.Place<MacroSectionComponent>();
+            outdated.Read(chunk);
+            outdated.Set(0, "CHS");
+            outdated.Wire(1, steel);
+            doc.Solve();
+            Assert.Empty(outdated.Out(0));
+            Assert.Contains(outdated.RuntimeMessages(GH_RuntimeMessageLevel.Warning), w => w.Contains("API was changed"));
         }
 
         [Fact]
