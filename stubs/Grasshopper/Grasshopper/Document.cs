@@ -98,25 +98,10 @@ namespace Grasshopper.Kernel
         {
             if (!(Instances.ComponentServer.EmitObject(newComponentId) is IGH_Component replacement)) return null;
             var document = component.OnPingDocument();
-            for (int i = 0; i < Math.Min(component.Params.Input.Count, replacement.Params.Input.Count); i++)
-            {
-                IGH_Param from = component.Params.Input[i], to = replacement.Params.Input[i];
-                ((IGH_ParamCore)to).CopyPersistentData(from);
-                foreach (var source in from.Sources.ToList())
-                {
-                    ((IGH_ParamCore)from).RemoveSource(source);
-                    to.AddSource(source);
-                }
-            }
-            for (int i = 0; i < Math.Min(component.Params.Output.Count, replacement.Params.Output.Count); i++)
-            {
-                IGH_Param from = component.Params.Output[i], to = replacement.Params.Output[i];
-                foreach (var recipient in from.Recipients.ToList())
-                {
-                    ((IGH_ParamCore)recipient).RemoveSource(from);
-                    recipient.AddSource(to);
-                }
-            }
+            // The old parameters, with their data and wires, move into the new instance; the upgraders then fix them up.
+            replacement.Params.Clear();
+            foreach (var p in component.Params.Input.ToList()) { component.Params.Input.Remove(p); replacement.Params.RegisterInputParam(p); }
+            foreach (var p in component.Params.Output.ToList()) { component.Params.Output.Remove(p); replacement.Params.RegisterOutputParam(p); }
             if (document != null)
             {
                 document.AddObject(replacement, false);

@@ -31,7 +31,6 @@ namespace Grasshopper.Kernel
         void CollectData();
         void ClearData();
         bool AppendData(object data, GH_Path path, out string error);
-        void CopyPersistentData(IGH_Param other);
     }
 
     public abstract class GH_Param<T> : GH_ActiveObject, IGH_ParamCore where T : class, IGH_Goo
@@ -126,9 +125,6 @@ namespace Grasshopper.Kernel
             return error == null;
         }
 
-        void IGH_ParamCore.CopyPersistentData(IGH_Param other) => CopyPersistentFrom(other);
-        internal virtual void CopyPersistentFrom(IGH_Param other) { }
-
         internal override IEnumerable<GH_DocumentObject> Upstream() => sources.Select(s => ((IGH_ParamCore)s).Parent ?? (GH_DocumentObject)s);
         internal override IEnumerable<GH_DocumentObject> Downstream() => recipients.Select(r => ((IGH_ParamCore)r).Parent ?? (GH_DocumentObject)r);
         internal override void Solve() => ((IGH_ParamCore)this).CollectData();
@@ -176,13 +172,6 @@ namespace Grasshopper.Kernel
         internal override void CollectLocalData()
         {
             foreach (var path in PersistentData.Paths) VolatileData.AppendRange(PersistentData.get_Branch(path), path);
-        }
-
-        internal override void CopyPersistentFrom(IGH_Param other)
-        {
-            if (!(other is GH_PersistentParam<T> source)) return;
-            PersistentData.Clear();
-            foreach (var path in source.PersistentData.Paths) PersistentData.AppendRange(source.PersistentData.get_Branch(path), path);
         }
     }
 }
