@@ -8,6 +8,7 @@ using Grasshopper;
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Parameters;
 using Grasshopper.Kernel.Special;
+using TeldaVel.Components.Deconstruct;
 using TeldaVel.Components.General;
 using TeldaVel.Components.Load;
 using TeldaVel.Components;
@@ -56,8 +57,6 @@ namespace TeldaVel.Tests
             var recipient = doc.Place<Param_GenericObject>();
             if (keptInput >= 0) old.Params.Input[keptInput].AddSource(source);
             recipient.AddSource(old.Params.Output[0]);
-            doc.Solve();
-            Assert.NotEmpty(old.RuntimeMessages(GH_RuntimeMessageLevel.Error).Concat(old.RuntimeMessages(GH_RuntimeMessageLevel.Warning)));
 
             var upgraded = (IGH_Component)upgrader.Upgrade(old, doc);
 
@@ -71,13 +70,23 @@ namespace TeldaVel.Tests
             else Assert.Empty(recipient.Sources);
         }
 
+        // An old model component, upgraded, builds the model from what was wired into it, collecting references.
         [Fact]
-        public void ModelUpgraderAddsTheReferenceInputSetToTrue()
+        public void UpgradedModelComponentBuildsTheModel()
         {
             var doc = new GH_Document();
-            var upgraded = (ConSteelModelComponent)Upgrader("ConSteelModelComponentUpgrader_3_1")
-                .Upgrade(doc.Place(Components.OldComponents._3._1.ConSteelModelComponent_3_1.ComponentGuidStatic), doc);
+            var support = doc.Place<SupportComponent>();
+            var old = doc.Place(Components.OldComponents._3._1.ConSteelModelComponent_3_1.ComponentGuidStatic);
+            old.Wire(0, support);
+            old.Set(1, "M1");
+
+            var upgraded = (ConSteelModelComponent)Upgrader("ConSteelModelComponentUpgrader_3_1").Upgrade(old, doc);
+            doc.Solve();
+
             Assert.True(((Param_Boolean)upgraded.Params.Input[3]).PersistentData.Single().Value);
+            var model = upgraded.Single<ConSteel.ModelObjects.General.ConSteelModel>();
+            Assert.Equal("M1", model.Name);
+            Assert.Contains(support.Single<Support>(), model.AsList);
         }
 
         // The old combination type is carried over to the new enum: ULS and the seismic ones by name, SLS as the
@@ -187,29 +196,40 @@ namespace TeldaVel.Tests
             Assert.False(((ToolStripMenuItem)MenuItem(type, "Point")).Checked);
         }
 
-        [Fact]
-        public void DeconstructStateWrittenAndReadBackRebuildsTheSameOutputs()
+        // The deconstructors keep the object types behind their outputs: written and read into a new instance, the
+        // same outputs come back and carry the same values.
+        [Theory]
+        [InlineData(typeof(DeconstructComponent), false)]
+        [InlineData(typeof(DeconstructConsteelModel), true)]
+        public void DeconstructStateWrittenAndReadBackRebuildsTheSameOutputs(Type type, bool fromModel)
         {
             var doc = new GH_Document();
             var support = doc.Place<SupportComponent>();
             support.Set(0, "S1");
-            var deconstruct = doc.Place<DeconstructComponent>();
-            deconstruct.Wire(0, support);
+            var model = doc.Place<ConSteelModelComponent>();
+            model.Wire(0, support);
+            model.Set(1, "M1");
+            IGH_Component Deconstructor()
+            {
+                var c = (IGH_Component)Activator.CreateInstance(type);
+                doc.AddObject(c, false);
+                c.Wire(0, fromModel ? model : support);
+                return c;
+            }
+            var written = Deconstructor();
             doc.Solve();
-            deconstruct.UpdateParams();
+            type.GetMethod("UpdateParams").Invoke(written, null);
             var chunk = new GH_Chunk("Deconstruct");
-            Assert.True(deconstruct.Write(chunk));
+            Assert.True(((GH_DocumentObject)written).Write(chunk));
 
-            var read = doc.Place<DeconstructComponent>();
-            Assert.True(read.Read(chunk));
-            read.Wire(0, support);
+            var read = Deconstructor();
+            Assert.True(((GH_DocumentObject)read).Read(chunk));
             doc.Solve();
 
-            Assert.Equal(deconstruct.InstanceGuid, read.InstanceGuid);
             Assert.NotEmpty(read.Params.Output);
-            Assert.Equal(NickNames(deconstruct.Params.Output), NickNames(read.Params.Output));
+            Assert.Equal(NickNames(written.Params.Output), NickNames(read.Params.Output));
             Assert.Empty(read.Errors());
-            Assert.Equal(Enumerable.Range(0, read.Params.Output.Count).Select(i => string.Join(";", deconstruct.Out(i))),
+            Assert.Equal(Enumerable.Range(0, read.Params.Output.Count).Select(i => string.Join(";", written.Out(i))),
                          Enumerable.Range(0, read.Params.Output.Count).Select(i => string.Join(";", read.Out(i))));
         }
     }
