@@ -62,7 +62,7 @@ namespace TeldaVel.Tests
             var support = s.Single<Support>();
             Assert.Empty(s.Errors());
             Assert.Equal("Roller", support.Name);
-            Assert.Equal(eSupportType.POINT, support.SupportType);   // the default "Point" is what point supports ask for
+            Assert.Equal(eSupportType.Point, support.SupportType);
             Assert.Equal(0, support.X);
             Assert.Equal(5.5, support.Y);
             Assert.True(double.IsPositiveInfinity(support.Z));
@@ -75,7 +75,7 @@ namespace TeldaVel.Tests
         {
             var doc = new GH_Document();
             var beam = BeamOn(doc, new Line(0, 0, 0, 6000, 0, 0));
-            var model = SupportModel(doc, "POINT");
+            var model = SupportModel(doc, "Point");
             var sp = doc.Place<SupportPointComponent>();
             sp.Wire(1, beam);
             sp.Set(2, new Point3d(6000, 0, 0));
@@ -156,7 +156,7 @@ namespace TeldaVel.Tests
             var off = doc.Place<SupportPointComponent>();
             off.Wire(1, beam);
             off.Set(2, new Point3d(3000, 200, 0));
-            off.Wire(3, SupportModel(doc, "POINT"));
+            off.Wire(3, SupportModel(doc, "Point"));
             var edgeModel = doc.Place<SupportPointComponent>();
             edgeModel.Wire(1, beam);
             edgeModel.Set(2, new Point3d(3000, 0, 0));
@@ -177,7 +177,7 @@ namespace TeldaVel.Tests
             var sp = doc.Place<SupportPointComponent>();
             sp.Wire(1, beam);
             sp.Set(2, new Point3d(0, 2000, 0));
-            sp.Wire(3, SupportModel(doc, "POINT"));
+            sp.Wire(3, SupportModel(doc, "Point"));
             sp.Set(4, Plane.WorldYZ);
             sp.Set(5, true);
             doc.Solve();
@@ -197,12 +197,12 @@ namespace TeldaVel.Tests
             var on = doc.Place<SupportPointComponent>();
             on.Wire(1, plate);
             on.Set(2, new Point3d(1000, 1500, 0));
-            on.Wire(3, SupportModel(doc, "POINT"));
+            on.Wire(3, SupportModel(doc, "Point"));
             on.Set(7, 50.0);
             var off = doc.Place<SupportPointComponent>();
             off.Wire(1, plate);
             off.Set(2, new Point3d(1000, 1500, 300));
-            off.Wire(3, SupportModel(doc, "POINT"));
+            off.Wire(3, SupportModel(doc, "Point"));
             doc.Solve();
 
             var point = on.Single<SupportPoint>();

@@ -118,7 +118,7 @@ namespace TeldaVel.Components
             }
 
             var supportModelType = support.Value;
-            if(supportModelType.SupportType != eSupportType.POINT )
+            if(supportModelType.SupportType != eSupportType.Point )
             {
                 this.AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "The support model must be of SupportPoint type.");
                 return null;

@@ -21,7 +21,7 @@ namespace ConSteel.Constants
         Global, Local, Projection, User, BeamSectionAxesSystem, GlobalCoordinateSystem, GlobalProjection, GlobalXYZ, LocalCoordinateSystem, UserCoordinateSystem
     }
 
-    public enum eSupportType { POINT, Point = POINT, SUPPORT, SUPPORT_EDGE, SURFACE }
+    public enum eSupportType { Point, SUPPORT_EDGE, SURFACE, SUPPORT }
     public enum eEnd { EndA, EndB, Base, Relative, No, Yes }
     public enum LoadCombinationType { Undefined, ULS, ULTIMATE, SLSCharacteristic, SeismicULS, SeismicSLSCharacteristic, eStd }
     public enum EdgeStiffnerType { SingleFolded, DoubleFolded, BottomTopEdgeStiffener }

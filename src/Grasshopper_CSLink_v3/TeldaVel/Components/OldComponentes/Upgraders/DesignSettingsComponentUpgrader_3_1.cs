@@ -39,7 +39,7 @@ namespace TeldaVel.Components.OldComponents.Upgraders
             var newComponent = (DesignSettingsComponent)GH_UpgradeUtil.SwapComponents((IGH_Component)target, UpgradeTo);
             if (newComponent == null) return null;
 
-            string GetOld_DesignOrderParam() => ((EnumParam<CalcOrder>)((IGH_Component)target).Params.Input[1]).InstanceDescription.Split().Last();
+            string GetOld_DesignOrderParam() => ((EnumParam<CalcOrder>)newComponent.Params.Input[1]).InstanceDescription.Split().Last();
 
             var oldTypeParam = GetOld_DesignOrderParam();
 
