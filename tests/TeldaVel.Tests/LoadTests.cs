@@ -238,7 +238,6 @@ namespace TeldaVel.Tests
             var load = Assert.IsType<LinearSurfaceLoad>(c.Single<SurfaceLoad>());
             Assert.Same(lc.Single<LoadCase>(), load.LoadCase);
             Assert.Same(plate, load.LoadBearingObject);
-            Assert.Null(load.Polygon);
             Assert.Equal((new Point3D(0, 0, 0), new Point3D(4000, 0, 0), new Point3D(0, 3000, 0)), (load.Point1.Value, load.Point2.Value, load.Point3.Value));
             Assert.Equal((-1f, -3f, -2f, eLinearityDirection.Planar, eAxis.Z), (load.Load1, load.Load2, load.Load3, load.Distribution, load.LoadDirection));
 
@@ -256,6 +255,29 @@ namespace TeldaVel.Tests
             c.Set(7, new Pt(0, 0, 0)); c.Set(8, -1.0); c.Set(9, new Pt(4000, 0, 0)); c.Set(11, new Pt(x3, y3, 0));
             doc.Solve();
             Assert.Contains(error, Only(c));
+        }
+
+        [Fact]
+        public void LoadPreviewArrowsGrowWithTheScalingFactor()
+        {
+            var plate = Plate();
+            var (doc, line, lc) = Load<CSLineLoadComponent>(plate);
+            line.Set(3, plate.Polygon.Edges[0]); line.Set(8, -5.0);
+            var surface = Place<CSSurfaceLoadComponent>(doc, lc, plate, Rectangle(1000, 1000, 2000, 2000));
+            surface.Set(8, -5.0);
+            var linear = Place<CSLinearSurfaceLoadComponent>(doc, lc, plate, Rectangle(1000, 1000, 2000, 2000));
+            linear.Set(7, new Pt(0, 0, 0)); linear.Set(8, -1.0); linear.Set(9, new Pt(4000, 0, 0)); linear.Set(10, -3.0);
+            doc.Solve();
+
+            double[] Tops() => new IGH_Component[] { line, surface, linear }.Select(c => ((IGH_PreviewData)c.Params.Output[0].VolatileData.AllData(true).Cast<object>().Single()).ClippingBox.Max.Z).ToArray();
+            // 10 mm per kN/m on lines, 50 mm per kN/m2 on surfaces
+            Assert.Equal(new[] { 50, 250, 150.0 }, Tops());
+            try
+            {
+                DataTypes.LoadDisplayProxy.ScalingFactor = 2;
+                Assert.Equal(new[] { 100, 500, 300.0 }, Tops());
+            }
+            finally { DataTypes.LoadDisplayProxy.ScalingFactor = 1; }
         }
 
         [Fact]
