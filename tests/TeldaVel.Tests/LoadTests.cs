@@ -19,11 +19,9 @@ namespace TeldaVel.Tests
     {
         // a 6 m beam along X and a 4 x 3 m plate in the XY plane, mm
         static Beam Beam() => new Beam(new Line(new Point3D(0, 0, 0), new Point3D(6000, 0, 0)), null, null, null, "B1", 0, 0, 0, 0, default);
-        static Polygon Rectangle(double x0, double y0, double x1, double y1, double z = 0)
-        {
-            var p = new[] { new Point3D(x0, y0, z), new Point3D(x1, y0, z), new Point3D(x1, y1, z), new Point3D(x0, y1, z) };
-            return new Polygon(Enumerable.Range(0, 4).Select(i => (IEdge)new Line(p[i], p[(i + 1) % 4])).ToList(), Guid.Empty);
-        }
+        static Polygon Outline(params Point3D[] p) => new Polygon(p.Select((a, i) => (IEdge)new Line(a, p[(i + 1) % p.Length])).ToList(), Guid.Empty);
+        static Polygon Rectangle(double x0, double y0, double x1, double y1) =>
+            Outline(new Point3D(x0, y0, 0), new Point3D(x1, y0, 0), new Point3D(x1, y1, 0), new Point3D(x0, y1, 0));
         static Plate Plate() => new Plate(Rectangle(0, 0, 4000, 3000), null, 10, 500, "P1");
         static GH_Point At(double x, double y, double z) => new GH_Point(new Pt(x, y, z));
 
@@ -146,24 +144,16 @@ namespace TeldaVel.Tests
         }
 
         [Theory]
-        [InlineData(false, "EndA", 1000.0, "must come before the end point")]
-        [InlineData(false, "EndB", 7000.0, "invalid end positions")]
-        [InlineData(true, "EndB", 0.0, "You must specify the edge on the plate")]
-        public void LineLoadRefusesMisplacedEnds(bool onPlate, string end2, double pos2, string error)
+        [InlineData(false, "Global", "EndA", 1000.0, "must come before the end point")]
+        [InlineData(false, "Global", "EndB", 7000.0, "invalid end positions")]
+        [InlineData(true, "Global", "EndB", 0.0, "You must specify the edge on the plate")]
+        [InlineData(false, "Sideways", "EndB", 0.0, "Invalid enumeration value: Sideways")]
+        public void LineLoadRefusesMisplacedEndsAndUnknownDirections(bool onPlate, string direction, string end2, double pos2, string error)
         {
             var (doc, c, _) = Load<CSLineLoadComponent>(onPlate ? (object)Plate() : Beam());
-            c.Set(8, -5.0); c.Set(17, 3000.0); c.Set(18, end2); c.Set(19, pos2);
+            c.Set(4, direction); c.Set(8, -5.0); c.Set(17, 3000.0); c.Set(18, end2); c.Set(19, pos2);
             doc.Solve();
             Assert.Contains(error, Only(c));
-        }
-
-        [Fact]
-        public void LineLoadRefusesAnUnknownDirectionType()
-        {
-            var (doc, c, _) = Load<CSLineLoadComponent>(Beam());
-            c.Set(4, "Sideways"); c.Set(8, -5.0);
-            doc.Solve();
-            Assert.Contains("Invalid enumeration value: Sideways", Only(c));
         }
 
         [Fact]
@@ -187,15 +177,6 @@ namespace TeldaVel.Tests
         }
 
         [Fact]
-        public void LineSnowLoadWithoutShapeFactorsIsNoLoad()
-        {
-            var (doc, c, _) = Load<CSLineSnowLoadComponent>(Beam());
-            c.Set(5, 1.25);
-            doc.Solve();
-            Assert.Contains("No load provided!", Only(c));
-        }
-
-        [Fact]
         public void SurfaceLoadActsOnItsOutlineInsideThePlate()
         {
             var plate = Plate();
@@ -213,14 +194,12 @@ namespace TeldaVel.Tests
         }
 
         [Theory]
-        [InlineData(3000, 1000, 5000, 2000, 0, "not completely inside")]
-        [InlineData(1000, 1000, 3000, 2000, 500, "not coplanar")]
-        public void SurfaceLoadRefusesAnOutlineNotOnThePlate(double x0, double y0, double x1, double y1, double z, string error)
+        [InlineData(3000.0, 0.0, "not completely inside")]
+        [InlineData(2000.0, 500.0, "not coplanar")]
+        public void SurfaceLoadRefusesAnOutlineNotOnThePlate(double x, double z, string error)
         {
             var (doc, c, _) = Load<CSSurfaceLoadComponent>(Plate());
-            c.Set(3, Rectangle(x0, y0, x1, y1, z)); c.Set(8, -2.0);
-            if (z != 0) c.Set(3, new Polygon(new System.Collections.Generic.List<IEdge>
-                { new Line(new Point3D(1000, 1000, 0), new Point3D(3000, 1000, 0)), new Line(new Point3D(3000, 1000, 0), new Point3D(3000, 1000, z)), new Line(new Point3D(3000, 1000, z), new Point3D(1000, 1000, 0)) }, Guid.Empty));
+            c.Set(3, Outline(new Point3D(1000, 1000, 0), new Point3D(5000, 1000, 0), new Point3D(x, 2000, z))); c.Set(8, -2.0);
             doc.Solve();
             Assert.Contains(error, Only(c));
         }
@@ -365,6 +344,7 @@ namespace TeldaVel.Tests
         [InlineData(typeof(PlateThermalComponent), 1, "No load provided!")]
         [InlineData(typeof(PretensionComponent), 1, "No load provided!")]
         [InlineData(typeof(PrescribedDisplacementComponent), 1, "No load provided!")]
+        [InlineData(typeof(CSLineSnowLoadComponent), 1, "No load provided!")]
         [InlineData(typeof(PretensionComponent), 0, "Input parameter LC failed to collect data")]
         public void LoadsWithoutValuesOrLoadCaseAreRefused(Type type, int withCase, string message)
         {
