@@ -96,7 +96,11 @@ namespace ConSteel.ModelObjects.Structural
 
         // the edge's system turned about the beam axis by the section angle
         public Plane? LocalCoordinateSystem => Edge?.LocalCoordinateSystem is Plane p ? EdgeMath.RotateAboutX(p, Direction_Rad) : (Plane?)null;
-        public Plane StartCrossSectionPlane => EdgeMath.RotateAboutX(Edge.StartCrossSectionPlane, Direction_Rad);
+        // the plane of the section at the start: X the section's width, Y its height (both turned by the section angle), Z along the beam
+        public Plane StartCrossSectionPlane
+        {
+            get { var p = EdgeMath.RotateAboutX(Edge.StartCrossSectionPlane, Direction_Rad); return new Plane(p.O, p.Y, p.Z); }
+        }
 
         public IEdge GetReferenceEdgeAtPoint(Point3D point, double tolerance = 0) =>
             Edge != null && Edge.IsPointOnEdge(point, EdgeMath.Tol(tolerance)) ? Edge : null;

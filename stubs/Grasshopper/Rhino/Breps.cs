@@ -232,7 +232,7 @@ namespace Rhino.Geometry
     public class AreaMassProperties
     {
         internal AreaMassProperties() { }
-        internal double Area { get; private set; }
+        public double Area { get; private set; }
         public Point3d Centroid { get; private set; }
 
         public static AreaMassProperties Compute(IEnumerable<GeometryBase> geometry)
