@@ -27,7 +27,7 @@ namespace ConSteel.Connection
     {
         // the session: objects stored by "ConSteel", and the requests it received (analysis, design, Descript)
         static readonly Dictionary<Guid, ModelObject> stored = new Dictionary<Guid, ModelObject>();
-        internal static readonly List<string> Requests = new List<string>();
+        public static readonly List<string> Requests = new List<string>();
 
         static readonly Dictionary<ObjectType, Type[]> types = new Dictionary<ObjectType, Type[]>
         {
@@ -68,15 +68,17 @@ namespace ConSteel.Connection
             return ElrofenFormat.Read(root, log);
         }
 
-        // Stores copies of the model's objects (as ConSteel keeps its own objects) and returns them by Guid.
+        // Stores copies of the model's objects (as ConSteel keeps its own objects) and returns, by Guid, the objects it took,
+        // as they were sent (the sender knows its objects by these; the copies stay the session's own).
         public static IReadOnlyDictionary<Guid, ISerializable> SendModelToConSteel(ConSteelModel model, TimeSpan? timeout = null, Action<Dictionary<Guid, ISerializable>, IModelObject> handleDuplicateGuid = null)
         {
-            var objects = ElrofenFormat.Collect(model, handleDuplicateGuid).Values.OfType<ModelObject>();
+            var sent = ElrofenFormat.Collect(model, handleDuplicateGuid);
+            var objects = sent.Values.OfType<ModelObject>();
             var log = new ErrorLog();
             var copies = ElrofenFormat.Read(ElrofenFormat.Write(model.Name, objects, null), log).AsList;
             if (log.Errors.Count > 0) throw new InvalidDataException(string.Join(Environment.NewLine, log.Errors));
             foreach (var o in copies) stored[o.InstanceGuid] = o;
-            return copies.ToDictionary(o => o.InstanceGuid, o => (ISerializable)o);
+            return sent;
         }
 
         public static void DeleteObjects(List<IModelObject> objects)
