@@ -176,6 +176,7 @@ namespace TeldaVel.Components
 			{
 				if ( !ValidateInputs( dataAccess, out InputParameters inputParameters, out var validModel ) )
 					return;
+				IOController.GetInstance( GH_DocumentRoot ).liveConnection = inputParameters.LiveConnection;
 
 				if ( inputParameters.LiveConnection || sendOverrideFromGUI )
 				{
