@@ -47,7 +47,6 @@ namespace TeldaVel.Tests
             beam.Wire(2, section);
             beam.Set(5, "B");
             var support = doc.Place<SupportComponent>();
-            support.Set(1, "POINT");
             var point = doc.Place<SupportPointComponent>();
             point.Wire(1, beam);
             point.Set(2, new R.Point3d(0, 0, 0));
