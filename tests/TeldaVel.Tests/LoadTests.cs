@@ -218,7 +218,7 @@ namespace TeldaVel.Tests
             Assert.Same(lc.Single<LoadCase>(), load.LoadCase);
             Assert.Same(plate, load.LoadBearingObject);
             Assert.Equal((new Point3D(0, 0, 0), new Point3D(4000, 0, 0), new Point3D(0, 3000, 0)), (load.Point1.Value, load.Point2.Value, load.Point3.Value));
-            Assert.Equal((-1f, -3f, -2f, eLinearityDirection.Planar, eAxis.Z), (load.Load1, load.Load2, load.Load3, load.Distribution, load.LoadDirection));
+            Assert.Equal((-1f, -3f, -2f, eLinearityDirection.Planar, eAxis.AXIS_Z), (load.Load1, load.Load2, load.Load3, load.Distribution, load.LoadDirection));
 
             c.Set(11, Pt.Unset);
             doc.Solve();

@@ -28,11 +28,11 @@ namespace ConSteel.Constants
     public enum PlateSide { POS, LeftPlate }
     public enum TaperedEccAdjustment { None, ADJUST_BY_END_NODE }
     public enum TaperingFormat { UNIFORM_DEPTH, BottomPlate }
-    public enum eAxis { AXIS_X, AXIS_Y, AXIS_Z, Z = AXIS_Z }
+    public enum eAxis { AXIS_X, AXIS_Y, AXIS_Z }
     public enum eDistMethod { UniformDistribution, AreaBased, DistributionToEqualBeamDeformation }
     public enum eFE_Type_7dofElem { Beam_column_warping, Beam_column, Tension_bar, ELEM2 }
     public enum eFireCombinationFacQ1 { EN1990, g6_1_c }
-    public enum eLinearityDirection { XAxis, YAxis, Planar, CUSTOM = Planar, DIROFX = XAxis, DIROFY = YAxis }
+    public enum eLinearityDirection { XAxis, YAxis, Planar }
     public enum eReleaseType { Fix, RELEASE_RIGID }
     public enum eShapingMethod { Undefined }
     public enum IntermediateStiffnerType { Rounded }

@@ -63,7 +63,7 @@ namespace TeldaVel.Components.Load
 			pManager[i].Optional = true;
 			i++;
 			AddEnumParam(pManager, i, "LoadAxis", "LA", "The axis on which the load acts.",
-				GH_ParamAccess.item, eAxis.Z);
+				GH_ParamAccess.item, eAxis.AXIS_Z);
 			i++;
 			pManager.AddPointParameter("Point1", "P1",
 				"First point where the load is specified. Note: the point will be projected onto the plane.",
@@ -104,7 +104,7 @@ namespace TeldaVel.Components.Load
 			CSPolygonType polygonGh = null;
 			eLoadDirectionType directionType = eLoadDirectionType.GlobalCoordinateSystem;
 			Rhino.Geometry.Plane coordinateSystemRh = Rhino.Geometry.Plane.Unset;
-			eAxis loadAxis = eAxis.Z;
+			eAxis loadAxis = eAxis.AXIS_Z;
 			double load1 = 0.0, load2 = 0.0, load3 = 0.0, multiplier = 0.0;
 			Rhino.Geometry.Point3d
 				rPOne = Rhino.Geometry.Point3d.Unset,

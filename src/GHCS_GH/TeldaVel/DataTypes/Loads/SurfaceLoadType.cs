@@ -474,19 +474,19 @@ namespace TeldaVel.DataTypes
         Point3d pLocal3 = (linearSurface.Point3 + vectorX * -linearSurface.Load3 * GetDisplayMultiplier()).GetValueOrDefault().Point3dToPoint3d();
         switch (linearSurface.Distribution)
         {
-          case eLinearityDirection.DIROFX:
+          case eLinearityDirection.XAxis:
             var tempV = new Rhino.Geometry.Plane(p1, planeOwner.YAxis);
             var tempP2 = tempV.ClosestPoint(p2);
             var TempP = (p1 + (planeOwner.YAxis * (p1 - tempP2).Length));
             plane1 = new Rhino.Geometry.Plane(p1, tempP2, TempP);
             break;
-          case eLinearityDirection.DIROFY:
+          case eLinearityDirection.YAxis:
             var tempV2 = new Rhino.Geometry.Plane(p1, planeOwner.XAxis);
             var tempP22 = tempV2.ClosestPoint(p2);
             var TempP2 = (p1 + (planeOwner.XAxis * (p1 - tempP22).Length));
             plane1 = new Rhino.Geometry.Plane(p1, tempP22, TempP2);
             break;
-          case eLinearityDirection.CUSTOM:
+          case eLinearityDirection.Planar:
             p1 = (linearSurface.Point1 + loadVector * -linearSurface.Load1 * GetDisplayMultiplier()).GetValueOrDefault().Point3dToPoint3d();
             p2 = (linearSurface.Point2 + loadVector * -linearSurface.Load2 * GetDisplayMultiplier()).GetValueOrDefault().Point3dToPoint3d();
             p3 = (linearSurface.Point3 + loadVector * -linearSurface.Load3 * GetDisplayMultiplier()).GetValueOrDefault().Point3dToPoint3d();
