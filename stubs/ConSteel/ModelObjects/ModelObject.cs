@@ -140,7 +140,7 @@ namespace ConSteel.ModelObjects.General
                     {
                         if (p.Name == nameof(Refs) || typeof(IModelObject).IsAssignableFrom(p.PropertyType) || typeof(IEnumerable).IsAssignableFrom(p.PropertyType) && p.PropertyType != typeof(string)) continue;
                         object va = p.GetValue(a), vb = p.GetValue(b);
-                        if (!Equals(va, vb)) diffs.Add($"{p.Name}: {va} != {vb}");
+                        if (!SameValue(va, vb)) diffs.Add($"{p.Name}: {va} != {vb}");
                     }
                 if (diffs.Count > 0) result[a.InstanceGuid] = new global::ModelComparer.Diffs.ObjectDiff(diffs);
                 var bRefs = b.Refs.ToDictionary(r => r.Key);
@@ -151,6 +151,11 @@ namespace ConSteel.ModelObjects.General
             Compare(this, other);
             return result;
         }
+
+        // plain values by Equals; other objects that are no model objects or lists (such as a layer's style) by their public properties
+        static bool SameValue(object a, object b) =>
+            Equals(a, b) || a != null && b != null && a.GetType() == b.GetType() && a.GetType().IsClass && !(a is string) && !(a is IEnumerable) && !(a is IModelObject)
+            && a.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(p => p.GetIndexParameters().Length == 0).All(p => SameValue(p.GetValue(a), p.GetValue(b)));
 
         public override string ToString() => $"{GetType().Name} {Name}";
     }

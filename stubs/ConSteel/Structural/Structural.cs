@@ -14,7 +14,7 @@ using ConSteel.ModelObjects.Sections;
 
 namespace ConSteel.ModelObjects.Structural
 {
-    public interface IStructuralObject : IModelObject, ILayered
+    public interface IStructuralObject : IModelObject, ILayered, IPortionable
     {
         IEdge GetReferenceEdgeAtPoint(Point3D point, double tolerance = 0);
         bool GetLocalCoordinateSystemAtPoint(ref Plane plane, Point3D point);

@@ -75,7 +75,7 @@ namespace Grasshopper
 
             var info = concrete.Where(typeof(GH_AssemblyInfo).IsAssignableFrom).Select(t => Create<GH_AssemblyInfo>(t, true)).FirstOrDefault(i => i != null)
                        ?? new GH_AssemblyInfo();
-            info.Location = assembly.Location;
+            info.Location = new Uri(assembly.CodeBase).LocalPath; // the file it was loaded from, not a test runner's shadow copy
             libraries[assembly] = info;
 
             foreach (var type in concrete.Where(t => t.IsPublic || t.IsNestedPublic))
