@@ -32,7 +32,7 @@ namespace TeldaVel.Tests
 
         private sealed class Frame
         {
-            public IGH_Component Steel, Beams, LoadCase, Load, Model;
+            public IGH_Component Beams, LoadCase, Load, Model;
         }
 
         // a column and a girder of IPE 200 in S235 on two point supports, with a node load of -10 kN on the girder
@@ -54,7 +54,7 @@ namespace TeldaVel.Tests
             load.Wire(1, loadCase); load.Wire(2, girderBeam); load.Set(3, new GH_Point(new Point3d(2000, 0, 3000))); load.Set(8, -10.0);
             var model = doc.Place<ConSteelModelComponent>();
             model.Wire(0, columnBeam); model.Wire(0, girderBeam); model.Wire(0, supports); model.Wire(0, load); model.Set(1, "frame");
-            return new Frame { Steel = steel, Beams = girderBeam, LoadCase = loadCase, Load = load, Model = model };
+            return new Frame { Beams = girderBeam, LoadCase = loadCase, Load = load, Model = model };
         }
 
         private static Dictionary<string, int> Counts(ConSteelModel model) =>
@@ -90,14 +90,8 @@ namespace TeldaVel.Tests
             var model = frame.Model.Single<ConSteelModel>();
             Assert.Equal("frame", model.Name);
             var counts = Counts(model);
-            Assert.Equal(2, counts["Beam"]);
-            Assert.Equal(2, counts["SupportPoint"]);
-            Assert.Equal(1, counts["NodeLoad"]);
-            Assert.Equal(1, counts["Section"]);
-            Assert.Equal(1, counts["Steel"]);
-            Assert.Equal(1, counts["LoadCase"]);
-            Assert.Equal(1, counts["Permanent"]);
-            Assert.Equal(2, counts["Line"]);
+            var types = new[] { "Beam", "SupportPoint", "NodeLoad", "Section", "Steel", "LoadCase", "Permanent", "Line" };
+            Assert.Equal(new[] { 2, 2, 1, 1, 1, 1, 1, 2 }, types.Select(t => counts[t]));
             Assert.Equal("IPE 200", model.GetObjectList<Section>().Single().Name);
 
             var girder = bare.Single<ConSteelModel>();
@@ -111,8 +105,7 @@ namespace TeldaVel.Tests
             var doc = new GH_Document();
             var frame = BuildFrame(doc);
             var connection = Save(doc, frame.Model, "frame"); // relative, no extension: <document folder>/frame.elrofen
-            var loader = doc.Place<ElrofenLoaderComponent>();
-            loader.Set(0, Path.Combine(dir, "frame.elrofen"));
+            var loader = doc.Place<ElrofenLoaderComponent>(); loader.Set(0, Path.Combine(dir, "frame.elrofen"));
             doc.Solve();
 
             Assert.Empty(connection.Errors());
@@ -196,8 +189,7 @@ namespace TeldaVel.Tests
         {
             var doc = new GH_Document();
             var frame = BuildFrame(doc);
-            var deconstruct = doc.Place<DeconstructComponent>();
-            deconstruct.Wire(0, frame.Load);
+            var deconstruct = doc.Place<DeconstructComponent>(); deconstruct.Wire(0, frame.Load);
             doc.Solve();
             Assert.Contains(deconstruct.Errors(), e => e.Contains("output type is outdated"));
 
@@ -214,26 +206,45 @@ namespace TeldaVel.Tests
         {
             var doc = new GH_Document();
             var frame = BuildFrame(doc);
-            var deconstruct = doc.Place<DeconstructConsteelModel>();
-            deconstruct.Wire(0, frame.Model);
+            var deconstruct = doc.Place<DeconstructConsteelModel>(); deconstruct.Wire(0, frame.Model);
             doc.Solve();
             Assert.Empty(deconstruct.Params.Output);
 
             ClickUpdateOutput(deconstruct);
             var byType = deconstruct.OutputObjectTypes.Zip(deconstruct.Params.Output, (t, p) => (t.Name, p.VolatileDataCount)).ToDictionary(x => x.Name, x => x.VolatileDataCount);
-            Assert.Equal(2, byType["Beam"]);
-            Assert.Equal(2, byType["SupportPoint"]);
-            Assert.Equal(1, byType["Section"]);
-            Assert.Equal(1, byType["Steel"]);
-            Assert.Equal(1, byType["NodeLoad"]);
-            Assert.Equal(1, byType["Permanent"]);
+            var types = new[] { "Beam", "SupportPoint", "NodeLoad", "Section", "Steel", "LoadCase", "Permanent" };
+            Assert.Equal(new[] { 2, 2, 1, 1, 1, 1, 1 }, types.Select(t => byType[t]));
             var order = deconstruct.OutputObjectTypes.Select(t => t.GetPriority()).ToList();
             Assert.Equal(order.OrderBy(p => p), order);
 
-            var settings = doc.Place<GlobalModelSettingsComponents>();
-            frame.Model.Wire(0, settings);
+            frame.Model.Wire(0, doc.Place<GlobalModelSettingsComponents>());
             doc.Solve();
             Assert.Contains(deconstruct.RuntimeMessages(GH_RuntimeMessageLevel.Warning), w => w.Contains("GlobalSettingsObject is not suitable"));
+        }
+
+        [Fact]
+        public void DeconstructOutputsAreRebuiltWhenADocumentIsRead()
+        {
+            var doc = new GH_Document();
+            var frame = BuildFrame(doc);
+            var objectParts = doc.Place<DeconstructComponent>(); objectParts.Wire(0, frame.Load);
+            var modelParts = doc.Place<DeconstructConsteelModel>(); modelParts.Wire(0, frame.Model);
+            doc.Solve();
+            ClickUpdateOutput(objectParts);
+            ClickUpdateOutput(modelParts);
+
+            foreach (var written in new IGH_Component[] { objectParts, modelParts })
+            {
+                var chunk = new GH_IO.Serialization.GH_Chunk("Object");
+                ((GH_Component)written).Write(chunk);
+                var read = (IGH_Component)Activator.CreateInstance(written.GetType());
+                ((GH_Component)read).Read(chunk);
+                doc.AddObject(read, false);
+                read.Wire(0, written == objectParts ? frame.Load : frame.Model);
+                doc.Solve();
+                Assert.Empty(read.Errors());
+                Assert.Equal(written.Params.Output.Select(p => (p.Name, p.VolatileDataCount)), read.Params.Output.Select(p => (p.Name, p.VolatileDataCount)));
+            }
         }
 
         [Fact]
@@ -268,6 +279,7 @@ namespace TeldaVel.Tests
             Assert.Contains(layer.RuntimeMessages(GH_RuntimeMessageLevel.Remark), r => r.Contains("UseTypeStyle"));
             Assert.Equal("Frames", name.Single<string>());
             Assert.Equal(2.5, LoadDisplayProxy.ScalingFactor);
+            LoadDisplayProxy.ScalingFactor = 1; // as other tests expect it
 
             doc.Place<ConfigurationComponent>();
             doc.Solve();
