@@ -51,7 +51,7 @@ internal static class Program
         var girder = Place("CSLineFromLineComponent", (1, new Line(0, 0, 3000, 4000, 0, 3000)));
         var columnBeam = Place("BeamComponent", (5, "C1")); Wire(columnBeam, 1, column); Wire(columnBeam, 2, section);
         var girderBeam = Place("BeamComponent", (5, "G1")); Wire(girderBeam, 1, girder); Wire(girderBeam, 2, section);
-        var supportModel = Place("SupportComponent", (1, "POINT"));
+        var supportModel = Place("SupportComponent");
         var supports = Place("SupportPointComponent", (2, new object[] { new Point3d(0, 0, 0), new Point3d(4000, 0, 3000) }));
         Wire(supports, 1, columnBeam); Wire(supports, 1, girderBeam); Wire(supports, 3, supportModel);
         var group = Place("CSLGPermanentComponent", (0, "G"));

@@ -45,7 +45,7 @@ namespace TeldaVel.Tests
             var girder = doc.Place<CSLineFromLineComponent>(); girder.Set(1, new Line(0, 0, 3000, 4000, 0, 3000));
             var columnBeam = doc.Place<BeamComponent>(); columnBeam.Wire(1, column); columnBeam.Wire(2, section); columnBeam.Set(5, "C1");
             var girderBeam = doc.Place<BeamComponent>(); girderBeam.Wire(1, girder); girderBeam.Wire(2, section); girderBeam.Set(5, "G1");
-            var supportModel = doc.Place<SupportComponent>(); supportModel.Set(1, "POINT");
+            var supportModel = doc.Place<SupportComponent>();
             var supports = doc.Place<SupportPointComponent>();
             supports.Wire(1, columnBeam); supports.Wire(1, girderBeam); supports.Set(2, new Point3d(0, 0, 0), new Point3d(4000, 0, 3000)); supports.Wire(3, supportModel);
             var group = doc.Place<CSLGPermanentComponent>(); group.Set(0, "G");
