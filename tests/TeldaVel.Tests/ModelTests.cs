@@ -178,7 +178,10 @@ namespace TeldaVel.Tests
             doc.Solve();
 
             foreach (var loader in new[] { missing, foreign })
+            {
                 Assert.Contains(loader.RuntimeMessages(GH_RuntimeMessageLevel.Warning), w => w.Contains("file path is invalid"));
+                Assert.Equal("S235", loader.Single<ConSteelModel>().AsList.Single().Name); // the default model instead
+            }
             Assert.Empty(wrong.RuntimeMessages(GH_RuntimeMessageLevel.Warning));
             Assert.Contains(wrong.Errors(), e => e.Contains("not an elrofen file"));
             Assert.Empty(wrong.Single<ConSteelModel>().AsList);
