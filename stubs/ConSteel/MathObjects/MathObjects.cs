@@ -24,7 +24,6 @@ namespace ConSteel.MathObjects
         }
         public static Vector3D operator +(Vector3D a, Vector3D b) => new Vector3D(a.X + b.X, a.Y + b.Y, a.Z + b.Z);
         public static Vector3D operator -(Vector3D a, Vector3D b) => new Vector3D(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
-        public static Vector3D operator -(Vector3D a) => new Vector3D(-a.X, -a.Y, -a.Z);
         public static Vector3D operator *(double d, Vector3D a) => new Vector3D(d * a.X, d * a.Y, d * a.Z);
         public static Vector3D operator *(Vector3D a, double d) => d * a;
         public static Vector3D operator /(Vector3D a, double d) => new Vector3D(a.X / d, a.Y / d, a.Z / d);
@@ -49,8 +48,6 @@ namespace ConSteel.MathObjects
         public static Point3D operator +(Point3D p, Vector3D v) => new Point3D(p.X + v.X, p.Y + v.Y, p.Z + v.Z);
         public static Point3D operator -(Point3D p, Vector3D v) => new Point3D(p.X - v.X, p.Y - v.Y, p.Z - v.Z);
         public static Vector3D operator -(Point3D a, Point3D b) => new Vector3D(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
-        public static bool operator ==(Point3D a, Point3D b) => a.Equals(b);
-        public static bool operator !=(Point3D a, Point3D b) => !a.Equals(b);
         public bool Equals(Point3D o) => X == o.X && Y == o.Y && Z == o.Z;
         public override bool Equals(object o) => o is Point3D p && Equals(p);
         public override int GetHashCode() => (X, Y, Z).GetHashCode();
@@ -86,8 +83,6 @@ namespace ConSteel.MathObjects
         }
         public static Plane operator *(Plane p, Transform t) => new Plane(t.Apply(p.O), t.Apply(p.X), t.Apply(p.Y));
         public static Plane GlobalXY => new Plane(Point3D.GlobalOrigo, new Vector3D(1, 0, 0), new Vector3D(0, 1, 0));
-        internal Point3D PointAt(double u, double v) => O + u * X + v * Y;
-        internal Vector3D ToLocal(Vector3D v) => new Vector3D(v.DotProduct(X), v.DotProduct(Y), v.DotProduct(Z));
     }
 }
 

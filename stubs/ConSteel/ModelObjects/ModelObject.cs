@@ -10,7 +10,7 @@ using ConSteel.ModelObjects.General.Portions;
 
 namespace ConSteel.ModelObjects
 {
-    public interface IGUID { Guid OwnerGuid { get; } }
+    public interface IGUID { }
     public interface IOwnedObject { Guid OwnerGuid { get; } }
     public interface IValidable { bool IsValid(); }
     public interface IName { string Name { get; set; } }

@@ -161,7 +161,7 @@ namespace ConSteel.ModelObjects.Structural
     }
 
     public enum HaunchType { Section, Welded }
-    public enum HaunchPlacement { TOP, BOTTOM, TOP_AND_BOTTOM, TOP_FLANGE, BOTTOM_FLANGE, BOTH }
+    public enum HaunchPlacement { TOP, BOTTOM, TOP_AND_BOTTOM }
 
     public class HaunchedMember : ModelObject
     {

@@ -17,7 +17,6 @@ namespace GH_IO.Serialization
 
     public interface GH_IReader
     {
-        bool ItemExists(string itemName);
         bool TryGetString(string itemName, ref string value);
         bool TryGetBoolean(string itemName, ref bool value);
         bool TryGetDouble(string itemName, ref double value);
@@ -30,13 +29,11 @@ namespace GH_IO.Serialization
         public GH_Chunk(string name) { Name = name; }
 
         public string Name { get; }
-        public int ItemCount => items.Count;
 
         public void SetString(string itemName, string itemValue) => items[itemName] = itemValue;
         public void SetBoolean(string itemName, bool itemValue) => items[itemName] = itemValue;
         public void SetDouble(string itemName, double itemValue) => items[itemName] = itemValue;
 
-        public bool ItemExists(string itemName) => items.ContainsKey(itemName);
         public bool TryGetString(string itemName, ref string value) => TryGet(itemName, ref value);
         public bool TryGetBoolean(string itemName, ref bool value) => TryGet(itemName, ref value);
         public bool TryGetDouble(string itemName, ref double value) => TryGet(itemName, ref value);

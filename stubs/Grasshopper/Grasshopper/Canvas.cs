@@ -23,7 +23,7 @@ namespace Grasshopper.GUI.Canvas
 {
     public enum GH_CanvasChannel { Objects }
     public enum GH_ObjectResponse { Ignore }
-    public enum GH_Palette { Normal, Black, Warning, Error }
+    public enum GH_Palette { Black, Warning }
 
     public class GH_Canvas : Control { }
 

@@ -21,8 +21,6 @@ namespace Grasshopper.Kernel.Data
 
     public interface IGH_Structure
     {
-        int DataCount { get; }
-        int PathCount { get; }
         IList<GH_Path> Paths { get; }
         IList get_Branch(GH_Path path);
         IEnumerable AllData(bool skipNulls);
@@ -34,7 +32,6 @@ namespace Grasshopper.Kernel.Data
         private readonly List<List<T>> branches = new List<List<T>>();
 
         public int DataCount => branches.Sum(b => b.Count);
-        public int PathCount => paths.Count;
         public IList<GH_Path> Paths => paths.AsReadOnly();
 
         public List<T> get_Branch(GH_Path path)

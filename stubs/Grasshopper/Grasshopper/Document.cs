@@ -86,7 +86,6 @@ namespace Grasshopper.Kernel
 
     public interface IGH_UpgradeObject
     {
-        DateTime Version { get; }
         Guid UpgradeFrom { get; }
         Guid UpgradeTo { get; }
         IGH_DocumentObject Upgrade(IGH_DocumentObject target, GH_Document document);

@@ -12,7 +12,7 @@ namespace Grasshopper.Kernel
     public enum GH_RuntimeMessageLevel { Blank, Remark, Warning, Error }
     public enum GH_Exposure { hidden = -1, primary = 2, secondary = 4, tertiary = 8, quarternary = 16, quinary = 32, senary = 64 }
     public enum GH_GetterResult { accept, cancel }
-    public enum GH_ParameterSide { Input, Output }
+    public enum GH_ParameterSide { Input }
     public enum GH_LoadingInstruction { Proceed }
 
     public interface IGH_InstanceDescription
@@ -20,10 +20,7 @@ namespace Grasshopper.Kernel
         string Name { get; set; }
         string NickName { get; set; }
         string Description { get; set; }
-        string Category { get; set; }
-        string SubCategory { get; set; }
         Guid InstanceGuid { get; }
-        string InstanceDescription { get; }
     }
 
     public interface IGH_DocumentObject : IGH_InstanceDescription
@@ -45,9 +42,7 @@ namespace Grasshopper.Kernel
     {
         bool Locked { get; set; }
         event GH_SolutionExpiredEventHandler SolutionExpired;
-        void AddRuntimeMessage(GH_RuntimeMessageLevel level, string text);
         IList<string> RuntimeMessages(GH_RuntimeMessageLevel level);
-        GH_RuntimeMessageLevel RuntimeMessageLevel { get; }
         void ClearRuntimeMessages();
     }
 
@@ -85,7 +80,6 @@ namespace Grasshopper.Kernel
 
         public abstract Guid ComponentGuid { get; }
         protected virtual Bitmap Icon => null;
-        public Bitmap Icon_24x24 => Icon;
         public virtual GH_Exposure Exposure => GH_Exposure.primary;
         public virtual IEnumerable<string> Keywords => null;
 
@@ -165,7 +159,6 @@ namespace Grasshopper.Kernel
 
         public void AddRuntimeMessage(GH_RuntimeMessageLevel level, string text) => messages.Add((level, text));
         public IList<string> RuntimeMessages(GH_RuntimeMessageLevel level) => messages.Where(m => m.level == level).Select(m => m.text).ToList();
-        public GH_RuntimeMessageLevel RuntimeMessageLevel => messages.Count == 0 ? GH_RuntimeMessageLevel.Blank : messages.Max(m => m.level);
         public void ClearRuntimeMessages() => messages.Clear();
 
         internal override void ExpireDownstream(HashSet<GH_DocumentObject> seen)

@@ -47,7 +47,6 @@ namespace Grasshopper
         public IReadOnlyDictionary<string, Bitmap> CategoryIcons => categoryIcons;
         public IReadOnlyDictionary<string, char> CategorySymbolNames => categorySymbols;
         public IReadOnlyDictionary<Guid, IGH_DocumentObject> ObjectProxies => prototypes;
-        public IReadOnlyList<GH_AssemblyInfo> Libraries => libraries.Values.ToList();
         public IReadOnlyList<IGH_UpgradeObject> Upgraders => upgraders;
         public IReadOnlyList<string> LoadErrors => loadErrors;
 

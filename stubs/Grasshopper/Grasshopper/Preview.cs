@@ -14,11 +14,6 @@ namespace Grasshopper.Kernel
 
     public interface IGH_PreviewObject
     {
-        bool Hidden { get; set; }
-        bool IsPreviewCapable { get; }
-        BoundingBox ClippingBox { get; }
-        void DrawViewportWires(IGH_PreviewArgs args);
-        void DrawViewportMeshes(IGH_PreviewArgs args);
     }
 
     public interface IGH_PreviewData

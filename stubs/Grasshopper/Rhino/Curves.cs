@@ -130,7 +130,6 @@ namespace Rhino.Geometry
 
         internal Seg SegAt(double t) => Segs.FirstOrDefault(s => t <= s.T1) ?? Segs[Segs.Count - 1];
         public Point3d PointAt(double t) => SegAt(t).At(t);
-        internal Vector3d TangentAt(double t) => SegAt(t).Tangent(t);
 
         internal double ParameterAtLength(double length)
         {
@@ -228,7 +227,6 @@ namespace Rhino.Geometry
             TryFitPlane(SamplePoints().ToList(), Tol0 * 100, out _, out bool outOfPlane);
             return !outOfPlane;
         }
-        internal bool TryGetPlane(out Plane plane) => TryFitPlane(SamplePoints().ToList(), Tol0 * 100, out plane, out _);
 
         // Fits a plane through points; false when they are collinear (outOfPlane=false) or not coplanar (outOfPlane=true).
         internal static bool TryFitPlane(IList<Point3d> pts, double tolerance, out Plane plane, out bool outOfPlane)

@@ -64,7 +64,6 @@ namespace Rhino.Display
         internal DisplayPipeline() { }
         // returns whether the line was drawn: never, there is no view (DiaphragmType discards the result)
         public bool DrawLine(Line line, Color color) => false;
-        public void DrawArrow(Line line, Color color) { }
         public void DrawArrow(Line line, Color color, double screenSize, double relativeSize) { }
         public void DrawArc(Arc arc, Color color) { }
         public void DrawCurve(Curve curve, Color color) { }

@@ -29,15 +29,11 @@ namespace Rhino.Geometry
         internal double DistanceTo(Point3d other) => (this - other).Length;
         public bool EpsilonEquals(Point3d other, double epsilon) =>
             Math.Abs(X - other.X) <= epsilon && Math.Abs(Y - other.Y) <= epsilon && Math.Abs(Z - other.Z) <= epsilon;
-        internal void Transform(Transform xform) => this = xform * this;
         public static Point3d operator +(Point3d p, Vector3d v) => new Point3d(p.X + v.X, p.Y + v.Y, p.Z + v.Z);
         public static Point3d operator +(Vector3d v, Point3d p) => p + v;
         public static Point3d operator +(Point3d p, Point3d q) => new Point3d(p.X + q.X, p.Y + q.Y, p.Z + q.Z);
         public static Point3d operator -(Point3d p, Vector3d v) => new Point3d(p.X - v.X, p.Y - v.Y, p.Z - v.Z);
         public static Vector3d operator -(Point3d p, Point3d q) => new Vector3d(p.X - q.X, p.Y - q.Y, p.Z - q.Z);
-        public static Point3d operator -(Point3d p) => new Point3d(-p.X, -p.Y, -p.Z);
-        public static Point3d operator *(Point3d p, double f) => new Point3d(p.X * f, p.Y * f, p.Z * f);
-        public static Point3d operator *(double f, Point3d p) => p * f;
         public static Point3d operator /(Point3d p, double f) => new Point3d(p.X / f, p.Y / f, p.Z / f);
         public static bool operator ==(Point3d a, Point3d b) => a.X == b.X && a.Y == b.Y && a.Z == b.Z;
         public static bool operator !=(Point3d a, Point3d b) => !(a == b);
@@ -71,7 +67,6 @@ namespace Rhino.Geometry
         public static Vector3d Unset => new Vector3d(RhinoMath.UnsetValue, RhinoMath.UnsetValue, RhinoMath.UnsetValue);
         public double Length => Math.Sqrt(X * X + Y * Y + Z * Z);
         internal bool IsValid => RhinoMath.IsValid(X) && RhinoMath.IsValid(Y) && RhinoMath.IsValid(Z);
-        internal bool IsZero => X == 0 && Y == 0 && Z == 0;
         internal bool Unitize()
         {
             double l = Length;
@@ -79,13 +74,6 @@ namespace Rhino.Geometry
             this = this / l;
             return true;
         }
-        internal bool Reverse() { this = -this; return true; }
-        internal bool Rotate(double angleRadians, Vector3d rotationAxis)
-        {
-            this = Geometry.Transform.Rotation(angleRadians, rotationAxis, Point3d.Origin) * this;
-            return true;
-        }
-        internal void Transform(Transform xform) => this = xform * this;
         internal static Vector3d CrossProduct(Vector3d a, Vector3d b) =>
             new Vector3d(a.Y * b.Z - a.Z * b.Y, a.Z * b.X - a.X * b.Z, a.X * b.Y - a.Y * b.X);
         public static double VectorAngle(Vector3d a, Vector3d b)
@@ -110,7 +98,6 @@ namespace Rhino.Geometry
         public static Vector3d operator -(Vector3d a, Vector3d b) => new Vector3d(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
         public static Vector3d operator -(Vector3d a) => new Vector3d(-a.X, -a.Y, -a.Z);
         public static Vector3d operator *(Vector3d a, double f) => new Vector3d(a.X * f, a.Y * f, a.Z * f);
-        public static Vector3d operator *(double f, Vector3d a) => a * f;
         public static double operator *(Vector3d a, Vector3d b) => a.X * b.X + a.Y * b.Y + a.Z * b.Z;
         public static Vector3d operator /(Vector3d a, double f) => new Vector3d(a.X / f, a.Y / f, a.Z / f);
         public static bool operator ==(Vector3d a, Vector3d b) => a.X == b.X && a.Y == b.Y && a.Z == b.Z;
@@ -129,10 +116,8 @@ namespace Rhino.Geometry
         public double Length => T1 - T0;
         public double Min => Math.Min(T0, T1);
         public double Max => Math.Max(T0, T1);
-        internal double Mid => (T0 + T1) / 2;
         internal double ParameterAt(double normalizedParameter) => T0 + normalizedParameter * (T1 - T0);
         internal double NormalizedParameterAt(double t) => T1 == T0 ? 0 : (t - T0) / (T1 - T0);
-        internal bool IncludesParameter(double t) => t >= Min && t <= Max;
         public override string ToString() => $"{T0},{T1}";
     }
 
@@ -174,7 +159,6 @@ namespace Rhino.Geometry
         }
         public Point3d ClosestPoint(Point3d testPoint) => testPoint - ZAxis * DistanceTo(testPoint);
         internal double DistanceTo(Point3d testPoint) => (testPoint - Origin) * ZAxis;
-        internal bool Flip() { var x = XAxis; XAxis = YAxis; YAxis = x; ZAxis = -ZAxis; return true; }
         public bool Translate(Vector3d delta) { Origin += delta; return true; }
         public bool Rotate(double angle, Vector3d axis) => Transform(Geometry.Transform.Rotation(angle, axis, Origin));
         public bool Transform(Transform xform)
@@ -208,7 +192,6 @@ namespace Rhino.Geometry
         }
 
         public static Transform Identity => From((r, c) => r == c ? 1 : 0);
-        internal bool IsValid => m != null;
 
         public static Transform Translation(Vector3d motion) => Translation(motion.X, motion.Y, motion.Z);
         public static Transform Translation(double dx, double dy, double dz)
@@ -357,7 +340,6 @@ namespace Rhino.Geometry
             return PointAt(limitToFiniteSegment ? Math.Max(0, Math.Min(1, t)) : t);
         }
         internal double DistanceTo(Point3d testPoint, bool limitToFiniteSegment) => ClosestPoint(testPoint, limitToFiniteSegment).DistanceTo(testPoint);
-        internal void Flip() { var f = From; From = To; To = f; }
         public bool Transform(Transform xform) { From = xform * From; To = xform * To; return true; }
     }
 
@@ -378,7 +360,6 @@ namespace Rhino.Geometry
         internal Plane Plane { get; set; }
         internal double Radius { get; set; }
         internal Point3d Center => Plane.Origin;
-        internal bool IsValid => Plane.IsValid && Radius > 0;
         internal Point3d PointAt(double t) => Plane.PointAt(Radius * Math.Cos(t), Radius * Math.Sin(t));
         internal Vector3d TangentAt(double t) => Plane.XAxis * -Math.Sin(t) + Plane.YAxis * Math.Cos(t);
         internal double ClosestParameter(Point3d testPoint)
@@ -386,14 +367,6 @@ namespace Rhino.Geometry
             Plane.ClosestParameter(testPoint, out double u, out double v);
             double t = Math.Atan2(v, u);
             return t < 0 ? t + 2 * Math.PI : t;
-        }
-        public bool Transform(Transform xform)
-        {
-            var p = Plane; var o = xform * p.Origin;
-            double r = (xform * PointAt(0)).DistanceTo(o);
-            p.Transform(xform);
-            Plane = p; Radius = r;
-            return true;
         }
     }
 
@@ -406,8 +379,6 @@ namespace Rhino.Geometry
             StartAngle = angleIntervalRadians.T0; EndAngle = angleIntervalRadians.T1;
         }
         public Arc(Plane plane, double radius, double angleRadians) : this(new Circle(plane, radius), angleRadians) { }
-        internal Arc(Plane plane, Point3d center, double radius, double angleRadians)
-            : this(new Plane(center, plane.XAxis, plane.YAxis), radius, angleRadians) { }
         public Arc(Point3d startPoint, Point3d pointOnInterior, Point3d endPoint)
         {
             var c = new Circle(startPoint, pointOnInterior, endPoint);
@@ -436,10 +407,8 @@ namespace Rhino.Geometry
         internal Point3d Center => Plane.Origin;
         public Point3d StartPoint => PointAt(StartAngle);
         public Point3d EndPoint => PointAt(EndAngle);
-        internal Point3d MidPoint => PointAt((StartAngle + EndAngle) / 2);
         public static Arc Unset => new Arc { Plane = Plane.Unset, Radius = RhinoMath.UnsetValue };
         public bool IsValid => Plane.IsValid && Radius > 0 && Angle > 0 && Angle <= 2 * Math.PI + 1e-12;
-        internal bool IsCircle => Math.Abs(Angle - 2 * Math.PI) < 1e-12;
         internal Point3d PointAt(double t) => new Circle(Plane, Radius).PointAt(t);
         public Vector3d TangentAt(double t) => new Circle(Plane, Radius).TangentAt(t);
         internal double ClosestParameter(Point3d testPoint)
@@ -450,7 +419,6 @@ namespace Rhino.Geometry
             if (t <= EndAngle) return t;
             return PointAt(StartAngle).DistanceTo(testPoint) <= PointAt(EndAngle).DistanceTo(testPoint) ? StartAngle : EndAngle;
         }
-        internal Point3d ClosestPoint(Point3d testPoint) => PointAt(ClosestParameter(testPoint));
         public bool Transform(Transform xform)
         {
             var o = xform * Center;

@@ -13,8 +13,6 @@ namespace ConSteel.ModelObjects.Geometry
     {
         Node StartNode { get; }
         Node EndNode { get; }
-        Node StartCSPoint { get; }
-        Node EndCSPoint { get; }
         Plane StartCrossSectionPlane { get; }
         Plane EndCrossSectionPlane { get; }
         bool EvaluateEdgeAtParameter(ref Point3D point, double parameter);
