@@ -24,65 +24,48 @@ namespace ConSteel.ModelObjects.Load.LoadGroupData
     }
 
     // ψ0, ψ1, ψ2 of the variable kinds: CombinationFactor, FrequentLoadFactor, QuasiPermanentFactor
-    public class Variable : LoadGroup
+    public abstract class FactoredLoadGroup : LoadGroup
+    {
+        protected FactoredLoadGroup(float combinationFactor, float frequentLoadFactor, float quasiPermanentFactor, string name)
+        {
+            CombinationFactor = combinationFactor; FrequentLoadFactor = frequentLoadFactor; QuasiPermanentFactor = quasiPermanentFactor; Name = name;
+        }
+        public float CombinationFactor { get; set; }
+        public float FrequentLoadFactor { get; set; }
+        public float QuasiPermanentFactor { get; set; }
+    }
+
+    public class Variable : FactoredLoadGroup
     {
         public Variable(float combinationFactor, float frequentLoadFactor, float quasiPermanentFactor, bool combinableCases, string name)
-        {
-            CombinationFactor = combinationFactor; FrequentLoadFactor = frequentLoadFactor; QuasiPermanentFactor = quasiPermanentFactor;
-            CombinableCases = combinableCases; Name = name;
-        }
-        public float CombinationFactor { get; set; }
-        public float FrequentLoadFactor { get; set; }
-        public float QuasiPermanentFactor { get; set; }
+            : base(combinationFactor, frequentLoadFactor, quasiPermanentFactor, name) { CombinableCases = combinableCases; }
         public bool CombinableCases { get; set; }
     }
 
-    public class Meteorological : LoadGroup
+    public class Meteorological : FactoredLoadGroup
     {
         public Meteorological(float combinationFactor, float frequentLoadFactor, float quasiPermanentFactor, bool combinableCases, string name)
-        {
-            CombinationFactor = combinationFactor; FrequentLoadFactor = frequentLoadFactor; QuasiPermanentFactor = quasiPermanentFactor;
-            CombinableCases = combinableCases; Name = name;
-        }
-        public float CombinationFactor { get; set; }
-        public float FrequentLoadFactor { get; set; }
-        public float QuasiPermanentFactor { get; set; }
+            : base(combinationFactor, frequentLoadFactor, quasiPermanentFactor, name) { CombinableCases = combinableCases; }
         public bool CombinableCases { get; set; }
     }
 
-    public class Snow : LoadGroup
+    public class Snow : FactoredLoadGroup
     {
         public Snow(float combinationFactor, float frequentLoadFactor, float quasiPermanentFactor, string name)
-        {
-            CombinationFactor = combinationFactor; FrequentLoadFactor = frequentLoadFactor; QuasiPermanentFactor = quasiPermanentFactor; Name = name;
-        }
-        public float CombinationFactor { get; set; }
-        public float FrequentLoadFactor { get; set; }
-        public float QuasiPermanentFactor { get; set; }
+            : base(combinationFactor, frequentLoadFactor, quasiPermanentFactor, name) { }
     }
 
-    public class Wind : LoadGroup
+    public class Wind : FactoredLoadGroup
     {
         public Wind(float combinationFactor, float frequentLoadFactor, float quasiPermanentFactor, string name)
-        {
-            CombinationFactor = combinationFactor; FrequentLoadFactor = frequentLoadFactor; QuasiPermanentFactor = quasiPermanentFactor; Name = name;
-        }
-        public float CombinationFactor { get; set; }
-        public float FrequentLoadFactor { get; set; }
-        public float QuasiPermanentFactor { get; set; }
+            : base(combinationFactor, frequentLoadFactor, quasiPermanentFactor, name) { }
     }
 
-    public class Crane : LoadGroup
+    public class Crane : FactoredLoadGroup
     {
         public Crane(float safetyFactor, float combinationFactor, float frequentLoadFactor, float quasiPermanentFactor, string name)
-        {
-            SafetyFactor = safetyFactor; CombinationFactor = combinationFactor; FrequentLoadFactor = frequentLoadFactor;
-            QuasiPermanentFactor = quasiPermanentFactor; Name = name;
-        }
+            : base(combinationFactor, frequentLoadFactor, quasiPermanentFactor, name) { SafetyFactor = safetyFactor; }
         public float SafetyFactor { get; set; }
-        public float CombinationFactor { get; set; }
-        public float FrequentLoadFactor { get; set; }
-        public float QuasiPermanentFactor { get; set; }
     }
 
     public class Fire : LoadGroup
