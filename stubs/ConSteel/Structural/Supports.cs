@@ -7,36 +7,10 @@ using ConSteel.ModelObjects.Geometry;
 
 namespace ConSteel.ModelObjects.Structural
 {
-    // Stiffness per direction: 0 free, positive semi-rigid, +infinity fixed (X_type then reads RELEASE_RIGID, else null).
-    public class Support : ModelObject
+    // Stiffness per direction: 0 free, positive semi-rigid, +infinity fixed (X_type then reads the kind's FixedType, else null).
+    public abstract class StiffnessSet : ModelObject
     {
-        public Support(string name, eSupportType supportType, double x, double y, double z, double xx, double yy, double zz, double w)
-        {
-            Name = name; SupportType = supportType; X = x; Y = y; Z = z; XX = xx; YY = yy; ZZ = zz; W = w;
-        }
-        public eSupportType SupportType { get; set; }
-        public double X { get; set; }
-        public double Y { get; set; }
-        public double Z { get; set; }
-        public double XX { get; set; }
-        public double YY { get; set; }
-        public double ZZ { get; set; }
-        public double W { get; set; }
-        static eReleaseType? TypeOf(double k) => double.IsPositiveInfinity(k) ? eReleaseType.RELEASE_RIGID : (eReleaseType?)null;
-        public eReleaseType? X_type => TypeOf(X);
-        public eReleaseType? Y_type => TypeOf(Y);
-        public eReleaseType? Z_type => TypeOf(Z);
-        public eReleaseType? XX_type => TypeOf(XX);
-        public eReleaseType? YY_type => TypeOf(YY);
-        public eReleaseType? ZZ_type => TypeOf(ZZ);
-        public eReleaseType? W_type => TypeOf(W);
-        public override bool IsValid() => X >= 0 && Y >= 0 && Z >= 0 && XX >= 0 && YY >= 0 && ZZ >= 0 && W >= 0;
-    }
-
-    // Stiffness per direction as for Support; a fixed direction's X_type reads Fix, else null.
-    public class Release : ModelObject
-    {
-        public Release(string name, double x, double y, double z, double xx, double yy, double zz, double w)
+        protected StiffnessSet(string name, double x, double y, double z, double xx, double yy, double zz, double w)
         {
             Name = name; X = x; Y = y; Z = z; XX = xx; YY = yy; ZZ = zz; W = w;
         }
@@ -47,7 +21,8 @@ namespace ConSteel.ModelObjects.Structural
         public double YY { get; set; }
         public double ZZ { get; set; }
         public double W { get; set; }
-        static eReleaseType? TypeOf(double k) => double.IsPositiveInfinity(k) ? eReleaseType.Fix : (eReleaseType?)null;
+        private protected abstract eReleaseType FixedType { get; }
+        eReleaseType? TypeOf(double k) => double.IsPositiveInfinity(k) ? FixedType : (eReleaseType?)null;
         public eReleaseType? X_type => TypeOf(X);
         public eReleaseType? Y_type => TypeOf(Y);
         public eReleaseType? Z_type => TypeOf(Z);
@@ -56,6 +31,23 @@ namespace ConSteel.ModelObjects.Structural
         public eReleaseType? ZZ_type => TypeOf(ZZ);
         public eReleaseType? W_type => TypeOf(W);
         public override bool IsValid() => X >= 0 && Y >= 0 && Z >= 0 && XX >= 0 && YY >= 0 && ZZ >= 0 && W >= 0;
+    }
+
+    // a fixed direction's X_type reads RELEASE_RIGID
+    public class Support : StiffnessSet
+    {
+        public Support(string name, eSupportType supportType, double x, double y, double z, double xx, double yy, double zz, double w)
+            : base(name, x, y, z, xx, yy, zz, w) { SupportType = supportType; }
+        public eSupportType SupportType { get; set; }
+        private protected override eReleaseType FixedType => eReleaseType.RELEASE_RIGID;
+    }
+
+    // a fixed direction's X_type reads Fix
+    public class Release : StiffnessSet
+    {
+        public Release(string name, double x, double y, double z, double xx, double yy, double zz, double w)
+            : base(name, x, y, z, xx, yy, zz, w) { }
+        private protected override eReleaseType FixedType => eReleaseType.Fix;
 
         // continuous connection: every direction fixed
         public static Release GetDefault()
