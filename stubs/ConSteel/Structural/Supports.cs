@@ -57,7 +57,19 @@ namespace ConSteel.ModelObjects.Structural
         }
     }
 
-    public class SupportPoint : ModelObject, ILocalCoordinateSystem
+    // what a support on a member's point or edge has in common (after their own properties, which keeps the reflected order)
+    public abstract class MemberSupport : ModelObject, ILocalCoordinateSystem
+    {
+        public Support Support { get => GetRef<Support>(nameof(Support)); set => SetRef(nameof(Support), value); }
+        public Plane CoordinateSystem { get; set; }
+        public Plane? LocalCoordinateSystem { get => CoordinateSystem; set => CoordinateSystem = value ?? Plane.GlobalXY; }
+        public eEccType EccType { get; set; }
+        public double EccY { get; set; }
+        public double EccZ { get; set; }
+        public eDirectionType DirectionType { get; set; }
+    }
+
+    public class SupportPoint : MemberSupport
     {
         public SupportPoint(string name, IStructuralObject structuralObject, IEdge edge, Point3D point, Support support, Plane coordinateSystem,
             eEccType eccType, double eccY, double eccZ, eDirectionType directionType, Guid ownerGuid)
@@ -72,18 +84,11 @@ namespace ConSteel.ModelObjects.Structural
         public IEdge Edge { get => GetRef<IEdge>(nameof(Edge)); set => SetRef(nameof(Edge), value); }
         public Node CSPoint { get => GetRef<Node>(nameof(CSPoint)); set => SetRef(nameof(CSPoint), value); }
         public Point3D Point => CSPoint?.Value ?? default;
-        public Support Support { get => GetRef<Support>(nameof(Support)); set => SetRef(nameof(Support), value); }
-        public Plane CoordinateSystem { get; set; }
-        public Plane? LocalCoordinateSystem { get => CoordinateSystem; set => CoordinateSystem = value ?? Plane.GlobalXY; }
-        public eEccType EccType { get; set; }
-        public double EccY { get; set; }
-        public double EccZ { get; set; }
-        public eDirectionType DirectionType { get; set; }
 
         public override bool IsValid() => StructuralObject != null && CSPoint != null && Support != null;
     }
 
-    public class SupportEdge : ModelObject, ILocalCoordinateSystem
+    public class SupportEdge : MemberSupport
     {
         public SupportEdge(string name, IStructuralObject structuralObject, IEdge edge, Support support, Plane coordinateSystem,
             eEccType eccType, double eccY, double eccZ, eDirectionType directionType, Guid ownerGuid)
@@ -95,13 +100,6 @@ namespace ConSteel.ModelObjects.Structural
 
         public IStructuralObject StructuralObject { get => GetRef<IStructuralObject>(nameof(StructuralObject)); set => SetRef(nameof(StructuralObject), value); }
         public IEdge Edge { get => GetRef<IEdge>(nameof(Edge)); set => SetRef(nameof(Edge), value); }
-        public Support Support { get => GetRef<Support>(nameof(Support)); set => SetRef(nameof(Support), value); }
-        public Plane CoordinateSystem { get; set; }
-        public Plane? LocalCoordinateSystem { get => CoordinateSystem; set => CoordinateSystem = value ?? Plane.GlobalXY; }
-        public eEccType EccType { get; set; }
-        public double EccY { get; set; }
-        public double EccZ { get; set; }
-        public eDirectionType DirectionType { get; set; }
 
         public override bool IsValid() => StructuralObject != null && Edge != null && Support != null;
     }
