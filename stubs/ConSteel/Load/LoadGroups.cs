@@ -35,18 +35,30 @@ namespace ConSteel.ModelObjects.Load.LoadGroupData
         public float QuasiPermanentFactor { get; set; }
     }
 
-    public class Variable : FactoredLoadGroup
+    // the same factors followed by CombinableCases: in one class, so that reflection lists them in this order
+    public abstract class CombinableLoadGroup : LoadGroup
     {
-        public Variable(float combinationFactor, float frequentLoadFactor, float quasiPermanentFactor, bool combinableCases, string name)
-            : base(combinationFactor, frequentLoadFactor, quasiPermanentFactor, name) { CombinableCases = combinableCases; }
+        protected CombinableLoadGroup(float combinationFactor, float frequentLoadFactor, float quasiPermanentFactor, bool combinableCases, string name)
+        {
+            CombinationFactor = combinationFactor; FrequentLoadFactor = frequentLoadFactor; QuasiPermanentFactor = quasiPermanentFactor;
+            CombinableCases = combinableCases; Name = name;
+        }
+        public float CombinationFactor { get; set; }
+        public float FrequentLoadFactor { get; set; }
+        public float QuasiPermanentFactor { get; set; }
         public bool CombinableCases { get; set; }
     }
 
-    public class Meteorological : FactoredLoadGroup
+    public class Variable : CombinableLoadGroup
+    {
+        public Variable(float combinationFactor, float frequentLoadFactor, float quasiPermanentFactor, bool combinableCases, string name)
+            : base(combinationFactor, frequentLoadFactor, quasiPermanentFactor, combinableCases, name) { }
+    }
+
+    public class Meteorological : CombinableLoadGroup
     {
         public Meteorological(float combinationFactor, float frequentLoadFactor, float quasiPermanentFactor, bool combinableCases, string name)
-            : base(combinationFactor, frequentLoadFactor, quasiPermanentFactor, name) { CombinableCases = combinableCases; }
-        public bool CombinableCases { get; set; }
+            : base(combinationFactor, frequentLoadFactor, quasiPermanentFactor, combinableCases, name) { }
     }
 
     public class Snow : FactoredLoadGroup

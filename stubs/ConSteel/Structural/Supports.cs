@@ -7,7 +7,7 @@ using ConSteel.ModelObjects.Geometry;
 
 namespace ConSteel.ModelObjects.Structural
 {
-    // Stiffness per direction: 0 free, positive semi-rigid, +infinity fixed (X_type then reads the kind's FixedType, else null).
+    // Stiffness per direction: 0 free, positive semi-rigid, +infinity fixed (X_type then reads the kind's FixedType(), else null).
     public abstract class StiffnessSet : ModelObject
     {
         protected StiffnessSet(string name, double x, double y, double z, double xx, double yy, double zz, double w)
@@ -21,8 +21,8 @@ namespace ConSteel.ModelObjects.Structural
         public double YY { get; set; }
         public double ZZ { get; set; }
         public double W { get; set; }
-        private protected abstract eReleaseType FixedType { get; }
-        eReleaseType? TypeOf(double k) => double.IsPositiveInfinity(k) ? FixedType : (eReleaseType?)null;
+        private protected abstract eReleaseType FixedType();
+        eReleaseType? TypeOf(double k) => double.IsPositiveInfinity(k) ? FixedType() : (eReleaseType?)null;
         public eReleaseType? X_type => TypeOf(X);
         public eReleaseType? Y_type => TypeOf(Y);
         public eReleaseType? Z_type => TypeOf(Z);
@@ -39,7 +39,7 @@ namespace ConSteel.ModelObjects.Structural
         public Support(string name, eSupportType supportType, double x, double y, double z, double xx, double yy, double zz, double w)
             : base(name, x, y, z, xx, yy, zz, w) { SupportType = supportType; }
         public eSupportType SupportType { get; set; }
-        private protected override eReleaseType FixedType => eReleaseType.RELEASE_RIGID;
+        private protected override eReleaseType FixedType() => eReleaseType.RELEASE_RIGID;
     }
 
     // a fixed direction's X_type reads Fix
@@ -47,7 +47,7 @@ namespace ConSteel.ModelObjects.Structural
     {
         public Release(string name, double x, double y, double z, double xx, double yy, double zz, double w)
             : base(name, x, y, z, xx, yy, zz, w) { }
-        private protected override eReleaseType FixedType => eReleaseType.Fix;
+        private protected override eReleaseType FixedType() => eReleaseType.Fix;
 
         // continuous connection: every direction fixed
         public static Release GetDefault()
