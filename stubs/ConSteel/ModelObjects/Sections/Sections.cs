@@ -184,8 +184,10 @@ namespace ConSteel.ModelObjects.Sections
         internal virtual string SectionTypeName => GetType().Name;
         // the outline polygons (with holes), in the section's y (X) / z (Y) coordinates, centred on the bounding box
         internal abstract List<Polygon> BuildOutlines();
-        internal virtual string Check() => GetType().GetProperties().Where(p => p.IsDefined(typeof(MacroParamAttribute)) && p.PropertyType != typeof(bool))
-            .Where(p => Convert.ToDouble(p.GetValue(this)) <= 0 && p.Name != "Radius").Select(p => $"Error: {p.Name} must be larger than 0.").FirstOrDefault() ?? "";
+        internal string Check() => GetType().GetProperties().Where(p => p.IsDefined(typeof(MacroParamAttribute)) && p.PropertyType != typeof(bool))
+            .Where(p => Convert.ToDouble(p.GetValue(this)) <= 0 && p.Name != "Radius").Select(p => $"Error: {p.Name} must be larger than 0.").FirstOrDefault() ?? ShapeError();
+        // what the dimensions, each larger than 0, still get wrong for this shape; "" if nothing
+        internal virtual string ShapeError() => "";
         // the same macro with another total height (tapering); null if the macro cannot be tapered
         internal virtual SectionMacro WithHeight(double height) => null;
 
@@ -212,7 +214,7 @@ namespace ConSteel.ModelObjects.Sections
         [MacroParam("FlangeThickness", "tf", "Flange thickness", "mm", 10.7f)] public double FlangeThickness { get; set; } = 10.7;
         [MacroParam("Radius", "r", "Root radius (not drawn)", "mm", 15)] public double Radius { get; set; } = 15;
         internal override string SectionTypeName => "I";
-        internal override string Check() => base.Check() is var e && e != "" ? e : Height <= 2 * FlangeThickness || FlangeWidth <= WebThickness ? "Error: flanges do not fit the height or width." : "";
+        internal override string ShapeError() => Height <= 2 * FlangeThickness || FlangeWidth <= WebThickness ? "Error: flanges do not fit the height or width." : "";
         internal override List<Polygon> BuildOutlines() => IShape(Height, FlangeWidth, WebThickness, FlangeThickness);
         internal static List<Polygon> IShape(double h, double b, double tw, double tf)
         {
@@ -231,7 +233,7 @@ namespace ConSteel.ModelObjects.Sections
         [MacroParam("WebThickness", "tw", "Web thickness", "mm", 8)] public double WebThickness { get; set; } = 8;
         [MacroParam("FlangeThickness", "tf", "Flange thickness", "mm", 12)] public double FlangeThickness { get; set; } = 12;
         internal override string SectionTypeName => "I";
-        internal override string Check() => base.Check() is var e && e != "" ? e : Height <= 2 * FlangeThickness || Width <= WebThickness ? "Error: flanges do not fit the height or width." : "";
+        internal override string ShapeError() => Height <= 2 * FlangeThickness || Width <= WebThickness ? "Error: flanges do not fit the height or width." : "";
         internal override List<Polygon> BuildOutlines() => RolledIorH.IShape(Height, Width, WebThickness, FlangeThickness);
         internal override SectionMacro WithHeight(double height) => new WeldedIorH { Height = height, Width = Width, WebThickness = WebThickness, FlangeThickness = FlangeThickness };
     }
@@ -277,7 +279,7 @@ namespace ConSteel.ModelObjects.Sections
         [MacroParam("Width", "b", "Total width", "mm", 100)] public double Width { get; set; } = 100;
         [MacroParam("Thickness", "t", "Wall thickness", "mm", 6)] public double Thickness { get; set; } = 6;
         internal override string SectionTypeName => "RHS";
-        internal override string Check() => base.Check() is var e && e != "" ? e : 2 * Thickness >= Math.Min(Height, Width) ? "Error: the walls do not fit." : "";
+        internal override string ShapeError() => 2 * Thickness >= Math.Min(Height, Width) ? "Error: the walls do not fit." : "";
         internal override List<Polygon> BuildOutlines()
         {
             double y = Width / 2, z = Height / 2, t = Thickness;
@@ -294,7 +296,7 @@ namespace ConSteel.ModelObjects.Sections
         [MacroParam("Diameter", "d", "Outer diameter", "mm", 168.3f)] public double Diameter { get; set; } = 168.3;
         [MacroParam("Thickness", "t", "Wall thickness", "mm", 6.3f)] public double Thickness { get; set; } = 6.3;
         internal override string SectionTypeName => "CHS";
-        internal override string Check() => base.Check() is var e && e != "" ? e : 2 * Thickness >= Diameter ? "Error: the wall does not fit." : "";
+        internal override string ShapeError() => 2 * Thickness >= Diameter ? "Error: the wall does not fit." : "";
         internal override List<Polygon> BuildOutlines()
         {
             var outline = Circle(Diameter / 2);
