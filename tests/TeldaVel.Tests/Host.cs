@@ -46,6 +46,14 @@ namespace TeldaVel.Tests
 
         public static T Single<T>(this IGH_Component component, int output = 0) => (T)component.Out(output).Single();
 
+        /// <summary>The items of a document object's right-click menu.</summary>
+        public static List<System.Windows.Forms.ToolStripItem> MenuItems(this IGH_DocumentObject obj)
+        {
+            var menu = new System.Windows.Forms.ContextMenuStrip();
+            ((GH_DocumentObject)obj).AppendAdditionalMenuItems(menu);
+            return menu.Items.Cast<System.Windows.Forms.ToolStripItem>().ToList();
+        }
+
         public static IList<string> Errors(this IGH_Component component)
             => component.RuntimeMessages(GH_RuntimeMessageLevel.Error);
 

@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Windows.Forms;
 using ConSteel.Connection;
 using ConSteel.ModelObjects.General;
 using ConSteel.ModelObjects.Sections;
@@ -23,12 +22,7 @@ namespace TeldaVel.Tests
             IOController.Modify = true;
         }
 
-        static void Click(IGH_Component c, string text)
-        {
-            var menu = new ContextMenuStrip();
-            ((GH_DocumentObject)c).AppendAdditionalMenuItems(menu);
-            menu.Items.Cast<ToolStripItem>().Single(i => i.Text == text).PerformClick();
-        }
+        static void Click(IGH_Component c, string text) => c.MenuItems().Single(i => i.Text == text).PerformClick();
 
         // beams on the given lines (HEB 300, S235), a point support at the origin; the model of both goes to a connection
         static (IGH_Component line, IGH_Component bank, IGH_Component beam, IGH_Component model, IGH_Component conn) Frame(GH_Document doc, params R.Line[] lines)

@@ -136,9 +136,7 @@ namespace TeldaVel.Tests
             Assert.True(File.Exists(path)); // Save is on
             connection.Set(5, false);
             File.Delete(path);
-            var menu = new ContextMenuStrip();
-            ((GH_Component)connection).AppendAdditionalMenuItems(menu);
-            menu.Items.Cast<ToolStripItem>().Single(i => i.Text == "Save ELROFEN import file.").PerformClick();
+            connection.MenuItems().Single(i => i.Text == "Save ELROFEN import file.").PerformClick();
             Assert.True(File.Exists(path));
 
             // a model from one file joined with the steel from another: alike objects with one Guid pass, differing ones are reported

@@ -29,12 +29,7 @@ namespace TeldaVel.Tests
 
         private static string NickNames(System.Collections.Generic.IEnumerable<IGH_Param> ps) => string.Join(" ", ps.Select(p => p.NickName));
 
-        private static ToolStripItem MenuItem(IGH_DocumentObject obj, string text)
-        {
-            var menu = new ContextMenuStrip();
-            ((GH_DocumentObject)obj).AppendAdditionalMenuItems(menu);
-            return menu.Items.Cast<ToolStripItem>().First(i => i.Text == text);
-        }
+        private static ToolStripItem MenuItem(IGH_DocumentObject obj, string text) => obj.MenuItems().First(i => i.Text == text);
 
         // Each upgrader, found by the host through its source Guid, swaps the hidden old component on the document
         // for the current one: wires on the parameters it keeps stay, and the parameters it sets are there.
