@@ -17,7 +17,7 @@ namespace ConSteel.Connection
     internal static class ElrofenFormat
     {
         static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
-        static readonly string[] Skipped = { nameof(ModelObject.InstanceGuid), nameof(ModelObject.OwnerGuid), nameof(ModelObject.Refs), nameof(ModelObject.AsModelObject) };
+        static readonly string[] Skipped = { nameof(ModelObject.InstanceGuid), nameof(ModelObject.OwnerGuid), nameof(ModelObject.Refs), nameof(ModelObject.AsModelObject), nameof(ModelObject.ExcludeFromSave) };
 
         // The model's objects with everything they reference and the parts that hang on them (haunches, taperings,
         // combination items, results, section items): back-reference holders of any kind but DIRECT and INDIRECT.
