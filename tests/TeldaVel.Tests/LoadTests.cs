@@ -225,6 +225,18 @@ namespace TeldaVel.Tests
             Assert.Equal(eLinearityDirection.XAxis, ((LinearSurfaceLoad)c.Single<SurfaceLoad>()).Distribution);
         }
 
+        [Fact]
+        public void LinearSurfaceLoadAlongYTakesTheThirdPointsValueToItsSecondPoint()
+        {
+            var (doc, c, _) = Load<CSLinearSurfaceLoadComponent>(Plate());
+            c.Set(7, new Pt(0, 0, 0)); c.Set(8, -1.0);
+            c.Set(11, new Pt(0, 3000, 0)); c.Set(12, -2.0);
+            doc.Solve();
+
+            var load = (LinearSurfaceLoad)c.Single<SurfaceLoad>();
+            Assert.Equal((eLinearityDirection.YAxis, new Point3D(0, 3000, 0), -2f), (load.Distribution, load.Point2.Value, load.Load2));
+        }
+
         [Theory]
         [InlineData(2000, 0, "collinear")]
         [InlineData(0, 0, "must not be equal")]

@@ -146,6 +146,19 @@ namespace TeldaVel.Tests
         }
 
         [Fact]
+        public void LineLinkTakesABeamAndLinesOnATurnedGrid()
+        {
+            // two 6 m lines 1.5 m apart, turned 30 degrees about Z: their lengths and end offsets differ in the last digits
+            Point3d At(double x, double y) => new Point3d(x * Math.Cos(Math.PI / 6) - y * Math.Sin(Math.PI / 6), x * Math.Sin(Math.PI / 6) + y * Math.Cos(Math.PI / 6), 0);
+            var beam = Place<BeamComponent>(null, Line(new RLine(At(0, 0), At(6000, 0))), Section(new RolledIorH()), null, null, "B1");
+            var link = Place<LinkLineComponent>(null, null, beam, Line(new RLine(At(0, 1500), At(6000, 1500))), Release("rigid"));
+            doc.Solve();
+
+            Assert.Empty(link.Errors());
+            Assert.Same(beam.Single<Beam>().Edge, link.Single<LinkLine>().LinkA);
+        }
+
+        [Fact]
         public void RigidBodyDiaphragmAndGroupHoldTheirObjects()
         {
             var body = Place<RigidBodyComponent>(null, Line(Span));

@@ -73,7 +73,7 @@ namespace TeldaVel.Components
                 return null;
             }
 
-            if (lineA.Length != lineB.Length)
+            if (!ConSteel.MathObjects.MathUtil.EqualsWithTolerance(lineA.Length, lineB.Length, 0.0001))
             {
                 this.AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "Lines must be of equal length!");
                 return null;
@@ -93,7 +93,7 @@ namespace TeldaVel.Components
             var epsilNonPerp = (lineAStart - lineBEnd);
             var epsilNonAx = (lineAEnd - lineBStart);
 
-            if (epsilPerp != epsilAx || epsilNonPerp == epsilNonAx)
+            if (!ConSteel.MathObjects.MathUtil.EqualsWithTolerance(epsilPerp, epsilAx, 0.0001) || ConSteel.MathObjects.MathUtil.EqualsWithTolerance(epsilNonPerp, epsilNonAx, 0.0001))
             {
                 this.AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "Lines must be not translated in axis direction relative to each other. (eg, they " +
                     "must form a rectangle, wtih their ends connected)");

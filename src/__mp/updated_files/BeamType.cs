@@ -283,6 +283,11 @@ namespace TeldaVel.DataTypes
                 target = (Q)(object)new CSEdgeType(Value.Edge);
                 return true;
             }
+            if (type == typeof(CSLineType) && Value.Edge is Line)
+            {
+                target = (Q)(object)new CSLineType(Value.Edge as Line);
+                return true;
+            }
             if (type == typeof(CSStructuralObjectType))
             {
                 target = (Q)(object)new CSStructuralObjectType(Value);

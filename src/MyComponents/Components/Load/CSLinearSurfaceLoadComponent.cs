@@ -158,6 +158,7 @@ namespace TeldaVel.Components.Load
 			{
 				linearityDirection = eLinearityDirection.YAxis;
 				P2 = Adapter.Point3dToPoint3d(rPThree);
+				load2 = load3;
 				P3 = null;
 			}
 			else if (rPThree == Rhino.Geometry.Point3d.Unset)
