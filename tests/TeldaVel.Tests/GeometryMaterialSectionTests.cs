@@ -281,7 +281,7 @@ namespace TeldaVel.Tests
             c.Set(0, "Omega");
             c.Wire(1, steel);
             SelectMacro(c, "Cold-formed omega");
-            c.Wire(c.Params.Input.Count - 1, stiffener);
+            c.Wire(c.Params.Input.FindIndex(p => p.NickName == "WS"), stiffener);
             var edge = doc.Place<EdgeStiffenerComponent>();
             edge.Set(0, "DoubleFolded");
             edge.Set(4, 12.0);
@@ -296,6 +296,36 @@ namespace TeldaVel.Tests
             Assert.Equal(new[] { omega.Leg }, omega.CFSEdgeBottom.Length);
             var folded = edge.Single<SecDraft_EdgeStiffener>();
             Assert.Equal(new[] { 20f, 12f }, folded.Length);
+        }
+
+        [Fact]
+        public void OmegaTakesOneSingleFoldedEdgeStiffenerAsALipOnItsFoot()
+        {
+            var doc = new GH_Document();
+            var steel = doc.Place<SteelComponent>();
+            steel.Set(0, "S350GD");
+            var c = doc.Place<MacroSectionComponent>();
+            c.Set(0, "Omega");
+            c.Wire(1, steel);
+            SelectMacro(c, "Cold-formed omega");
+            c.Set(2, 120.0); c.Set(3, 80.0); c.Set(4, 25.0); c.Set(5, 1.5); c.Set(6, 80.0);
+            doc.Solve();
+            // t x developed centre line: two webs of 118.5 / sin 80, the top flange and two feet
+            var plain = (2 * 118.5 / Math.Sin(80 * Math.PI / 180) + 80 + 2 * 25) * 1.5;
+            Assert.Equal(plain, c.Single<Section>().Area, 6);
+
+            var edge = doc.Place<EdgeStiffenerComponent>();
+            edge.Set(1, 15.0);
+            c.Wire(c.Params.Input.FindIndex(p => p.NickName == "EB"), edge);
+            doc.Solve();
+            var section = c.Single<Section>();
+            Assert.Equal(new[] { 25f, 15f }, section.GetBackRefHoldersWhere<ColdOmegaWithCFS>().Single().CFSEdgeBottom.Length);
+            Assert.Equal(plain + 15 * 1.5, section.Area, 6);
+
+            edge.Set(0, "DoubleFolded");
+            doc.Solve();
+            Assert.Empty(c.Out(0));
+            Assert.Contains("only have one folded edge stiffener", c.Errors().Single());
         }
 
         [Fact]

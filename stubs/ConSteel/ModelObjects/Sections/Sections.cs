@@ -317,8 +317,8 @@ namespace ConSteel.ModelObjects.Sections
         [MacroParam("Alpha", "a", "Web angle to the bottom flange", "deg", 90)] public int Alpha { get; set; } = 90;
         [MacroParam("Radius", "r", "Bend radius (not drawn)", "mm", 3)] public float Radius { get; set; } = 3;
         [MacroStiffener(StiffenerType.Web, "WS")] public SecDraft_IntermediateStiffener WebStiffener { get; set; }
-        public SecDraft_EdgeStiffener CFSEdgeBottom { get; set; }
-        public SecDraft_EdgeStiffener CFSEdgeBottom1 { get; set; }
+        [MacroStiffener(StiffenerType.BottomFlange, "EB")] public SecDraft_EdgeStiffener CFSEdgeBottom { get; set; }
+        [MacroStiffener(StiffenerType.BottomFlange, "EB1")] public SecDraft_EdgeStiffener CFSEdgeBottom1 { get; set; }
         public List<SecDraft_Stiffener> Stiffeners => new SecDraft_Stiffener[] { WebStiffener, CFSEdgeBottom, CFSEdgeBottom1 }.Where(s => s != null).ToList();
 
         internal override string SectionTypeName => "Omega";
@@ -326,14 +326,15 @@ namespace ConSteel.ModelObjects.Sections
         {
             double a = Alpha * Math.PI / 180, h = Height - Thickness, dy = h / Math.Tan(a), y = Width / 2;
             var pts = new List<Point3D> { new Point3D(-y - dy - Leg, 0, 0), new Point3D(-y - dy, 0, 0), new Point3D(-y, h, 0), new Point3D(y, h, 0), new Point3D(y + dy, 0, 0), new Point3D(y + dy + Leg, 0, 0) };
-            if (CFSEdgeBottom?.Length.Count > 0) pts.Insert(0, pts[0] + Lip(CFSEdgeBottom, -1));
-            if (CFSEdgeBottom1?.Length.Count > 0) pts.Add(pts[pts.Count - 1] + Lip(CFSEdgeBottom1, 1));
+            // an edge stiffener's first fold is the foot itself; a lip comes from its second fold
+            if (CFSEdgeBottom?.Length.Count > 1) pts.Insert(0, pts[0] + Lip(CFSEdgeBottom, -1));
+            if (CFSEdgeBottom1?.Length.Count > 1) pts.Add(pts[pts.Count - 1] + Lip(CFSEdgeBottom1, 1));
             return pts.Zip(pts.Skip(1), (p, q) => Plate(p, q, Thickness)).ToList();
         }
         static Vector3D Lip(SecDraft_EdgeStiffener e, int side)
         {
-            var a = Math.Abs(e.AngleDeg[0]) * Math.PI / 180;
-            return e.Length[0] * new Vector3D(-side * Math.Cos(a), Math.Sin(a), 0);
+            var a = Math.Abs(e.AngleDeg[1]) * Math.PI / 180;
+            return e.Length[1] * new Vector3D(-side * Math.Cos(a), Math.Sin(a), 0);
         }
     }
 
