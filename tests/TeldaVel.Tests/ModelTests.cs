@@ -203,6 +203,33 @@ namespace TeldaVel.Tests
         }
 
         [Fact]
+        public void DeconstructGivesEnumsCoordinatesResultSettingsAndPortionItems()
+        {
+            var doc = new GH_Document();
+            var frame = BuildFrame(doc);
+            var portion = doc.Place<ModelPortionComponent>(); portion.Set(0, "Girders"); portion.Wire(2, frame.Beams); portion.Set(3, "Box");
+            // the parts of the girder, of its line and of the line's start node, then of the load case and the portion
+            (IGH_Component parts, Func<string, object> output) Parts(IGH_Component source, int sourceOutput, Type type)
+            {
+                var d = doc.Place<DeconstructComponent>(); d.Wire(0, source, sourceOutput);
+                doc.Solve();
+                ClickUpdateOutput(d);
+                return (d, name => d.Out(Output(type, name)).Single());
+            }
+            int Output(Type type, string property) => DeconstructParameters.GetParameterList(type).Select(p => p.Property.Name).ToList().IndexOf(property);
+            var beam = Parts(frame.Beams, 0, typeof(Beam));
+            var line = Parts(beam.parts, Output(typeof(Beam), "Edge"), typeof(ConSteel.ModelObjects.Geometry.Line));
+            var node = Parts(line.parts, Output(typeof(ConSteel.ModelObjects.Geometry.Line), "EndNode"), typeof(ConSteel.ModelObjects.Geometry.Node));
+            var loadCase = Parts(frame.LoadCase, 0, typeof(LoadCase));
+            var portionParts = Parts(portion, 0, typeof(ModelPortion));
+
+            Assert.Equal(frame.Beams.Single<Beam>().FiniteElementType.ToString(), beam.output("FiniteElementType"));
+            Assert.Equal((4000.0, 0.0, 3000.0), (node.output("X"), node.output("Y"), node.output("Z")));
+            Assert.Same(frame.LoadCase.Single<LoadCase>().ResultSettings, loadCase.output("ResultSettings"));
+            Assert.Equal(("Box", frame.Beams.Single<Beam>()), (portionParts.output("CornerType"), portionParts.output("Items")));
+        }
+
+        [Fact]
         public void DeconstructModelGivesObjectsByTypeAndWarnsOfNewTypes()
         {
             var doc = new GH_Document();

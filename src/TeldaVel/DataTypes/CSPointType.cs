@@ -32,21 +32,21 @@ namespace TeldaVel.DataTypes
                     Name=Resources.Strings.Geometry.Node.X_Name,
                     NickName=Resources.Strings.Geometry.Node.X_Nick,
                     Description=Resources.Strings.Geometry.Node.X_Description,
-                    Access=Grasshopper.Kernel.GH_ParamAccess.list
+                    Access=Grasshopper.Kernel.GH_ParamAccess.item
                 }),
                 new ConSteelPropertyParameter(typeof(Node).GetProperty(nameof(CsPoint3d.Y)),new Param_Number()
                 {
                     Name=Resources.Strings.Geometry.Node.Y_Name,
                     NickName=Resources.Strings.Geometry.Node.Y_Nick,
                     Description=Resources.Strings.Geometry.Node.Y_Description,
-                    Access=Grasshopper.Kernel.GH_ParamAccess.list
+                    Access=Grasshopper.Kernel.GH_ParamAccess.item
                 }),
                 new ConSteelPropertyParameter(typeof(Node).GetProperty(nameof(CsPoint3d.Z)),new Param_Number()
                 {
                     Name=Resources.Strings.Geometry.Node.Z_Name,
                     NickName=Resources.Strings.Geometry.Node.Z_Nick,
                     Description=Resources.Strings.Geometry.Node.Z_Description,
-                    Access=Grasshopper.Kernel.GH_ParamAccess.list
+                    Access=Grasshopper.Kernel.GH_ParamAccess.item
                 })
             };
             return list;

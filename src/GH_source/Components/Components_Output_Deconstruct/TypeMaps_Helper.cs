@@ -12,6 +12,9 @@ namespace TeldaVel.Components.Deconstruct
     {
         public static IGH_Goo GetSingleParamObjectFromAPIObject(object @object)
         {
+            if (@object is Enum)
+                return new GH_String(@object.ToString());
+
             if (@object.GetType().IsValueType || @object.GetType() == typeof(string))
                 return GetSingleParamObjectFromValueTypeObject(@object);
 

@@ -518,6 +518,7 @@ public static class TypeMaps
         { typeof(LinearSurfaceLoad), e => new SurfaceLoadType((LinearSurfaceLoad)e) },
         { typeof(LoadCase), e => new LoadCaseType((LoadCase)e) },
         { typeof(LoadCombination), e => new LoadCombinationType((LoadCombination)e) },
+        { typeof(ConSteel.ModelObjects.Calculation.Analysis.ResultSettings), e => new TeldaVel.DataTypes.Calculation.Analysis.ResultSettingsType((ConSteel.ModelObjects.Calculation.Analysis.ResultSettings)e) },
         { typeof(Permanent), e => new LoadGroupType((Permanent)e) },
         { typeof(Accidental), e => new LoadGroupType((Accidental)e) },
         { typeof(AccidentalSnow), e => new LoadGroupType((AccidentalSnow)e) },

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace ConSteel.ModelObjects.General.Portions
 {
-    public interface IPortionFolderItem { }
+    public interface IPortionFolderItem : IModelObject { }
 
     public enum FrameCornerType { NotSet, Diagonal, Box, BoxAndDiagonal }
 
