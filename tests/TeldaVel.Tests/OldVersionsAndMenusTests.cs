@@ -65,14 +65,16 @@ namespace TeldaVel.Tests
             else Assert.Empty(recipient.Sources);
         }
 
-        // An old model component, upgraded, builds the model from what was wired into it, collecting references.
+        // An old model component, upgraded, builds one model from all that was wired into it, collecting references.
         [Fact]
         public void UpgradedModelComponentBuildsTheModel()
         {
             var doc = new GH_Document();
             var support = doc.Place<SupportComponent>();
+            var other = doc.Place<SupportComponent>();
             var old = doc.Place(Components.OldComponents._3._1.ConSteelModelComponent_3_1.ComponentGuidStatic);
             old.Wire(0, support);
+            old.Wire(0, other);
             old.Set(1, "M1");
 
             var upgraded = (ConSteelModelComponent)Upgrader("ConSteelModelComponentUpgrader_3_1").Upgrade(old, doc);
@@ -82,6 +84,29 @@ namespace TeldaVel.Tests
             var model = upgraded.Single<ConSteel.ModelObjects.General.ConSteelModel>();
             Assert.Equal("M1", model.Name);
             Assert.Contains(support.Single<Support>(), model.AsList);
+            Assert.Contains(other.Single<Support>(), model.AsList);
+        }
+
+        // An old connection component, upgraded, solves with its new Descript inputs left as they come and saves the model.
+        [Fact]
+        public void UpgradedConnectionComponentSavesTheModel()
+        {
+            var doc = new GH_Document();
+            var model = doc.Place<ConSteelModelComponent>();
+            model.Wire(0, doc.Place<SupportComponent>());
+            model.Set(1, "M1");
+            var old = doc.Place(Components.OldComponents._2._1.ConnectionComponent_2_1.ComponentGuidStatic);
+            var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "teldavel-upgraded-" + Guid.NewGuid().ToString("N") + ".elrofen");
+            old.Set(5, true);
+            old.Set(6, path);
+
+            var upgraded = (ConnectionComponent)Upgrader("ConnectionComponentUpgrader_2_1").Upgrade(old, doc);
+            upgraded.Wire(0, model);
+            doc.Solve();
+
+            Assert.Empty(upgraded.RuntimeMessages(GH_RuntimeMessageLevel.Warning).Concat(upgraded.Errors()));
+            Assert.True(System.IO.File.Exists(path));
+            System.IO.File.Delete(path);
         }
 
         // The old combination type is carried over to the new enum: ULS and the seismic ones by name, SLS as the

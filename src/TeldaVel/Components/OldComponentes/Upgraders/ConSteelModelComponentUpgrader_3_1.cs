@@ -24,6 +24,8 @@ namespace TeldaVel.Components.OldComponents.Upgraders
             if (newComponent == null) return null;
 
             var newInputs = newComponent.Params;
+            newInputs.Input[0].Access = GH_ParamAccess.tree;
+            newInputs.Input[1].Access = GH_ParamAccess.tree;
 
             newInputs.RegisterInputParam(new Param_Boolean
             {

@@ -1,5 +1,6 @@
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Parameters;
+using Grasshopper.Kernel.Types;
 using TeldaVel.DataTypes.General;
 using TeldaVel.Parameters.General;
 using TeldaVel.Resources.Strings.General;
@@ -76,6 +77,7 @@ namespace TeldaVel.Components.OldComponents.Upgraders
                         : Connection.Descript_NickName,
                 Description = Connection.Descript_Description,
                 Access = GH_ParamAccess.tree,
+                Optional = true,
             });
 
             comp.Params.RegisterInputParam(new Param_Boolean()
@@ -89,6 +91,7 @@ namespace TeldaVel.Components.OldComponents.Upgraders
                 Description = Connection.ExecuteDescript_Description,
                 Access = GH_ParamAccess.tree,
             });
+            ((Param_Boolean)comp.Params.Input.Last()).SetPersistentData(new GH_Boolean(false));
 
             return comp;
         }
