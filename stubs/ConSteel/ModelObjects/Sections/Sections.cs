@@ -333,8 +333,8 @@ namespace ConSteel.ModelObjects.Sections
         }
         static Vector3D Lip(SecDraft_EdgeStiffener e, int side)
         {
-            var a = Math.Abs(e.AngleDeg[1]) * Math.PI / 180;
-            return e.Length[1] * new Vector3D(-side * Math.Cos(a), Math.Sin(a), 0);
+            var a = Math.Abs(e.A2) * Math.PI / 180;
+            return e.B2 * new Vector3D(-side * Math.Cos(a), Math.Sin(a), 0);
         }
     }
 
