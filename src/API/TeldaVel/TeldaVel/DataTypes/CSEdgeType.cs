@@ -31,7 +31,8 @@ namespace TeldaVel.DataTypes
 
         public CSEdgeType(CSEdgeType source)
         {
-            Value = source.Value;
+            if (source.Value != null)
+                Value = source.Value;
         }
         public override Grasshopper.Kernel.Types.IGH_Goo Duplicate()
         {
