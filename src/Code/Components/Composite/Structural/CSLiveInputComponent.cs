@@ -162,9 +162,9 @@ namespace TeldaVel.Components
                 objectTypes = new List<ConSteelClassLib.Serialization.Desc.ObjectType>();
                 foreach (var type in textTypes)
                 {
-                    if (Enum.IsDefined(typeof(ConSteelObjectTypes), type))
+                    if (Enum.IsDefined(typeof(ConSteelObjectTypes), type)
+                        && ObjectTypeMap.TryGetValue(type, out var conType))
                     {
-                        var conType = ObjectTypeMap[type];
                         if (!objectTypes.Contains(conType)) objectTypes.Add(conType);
                     }
                     else
