@@ -189,7 +189,7 @@ namespace TeldaVel.Components
                 var xCs = cs_obj.LocalCoordSys.Value.X;
                 var wzCs = cs_obj.LocalCoordSys.Value.Z;
                 var zOrto = zCs - zCs.DotProduct(xCs.UnitVector) * xCs.UnitVector;
-                rot = Math.Acos(wzCs.UnitVector.DotProduct(zOrto.UnitVector));
+                rot = Math.Acos(Math.Max(-1.0, Math.Min(1.0, wzCs.UnitVector.DotProduct(zOrto.UnitVector))));
                 if (!wzCs.CrossProduct(zOrto).UnitVector.EqualsWithTolerance(xCs))
                 {
                     rot = -rot;
