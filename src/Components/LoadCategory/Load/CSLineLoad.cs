@@ -276,7 +276,6 @@ namespace TeldaVel.Components.Load
                 if (edge != null)
                 {
                     AddRuntimeMessage(GH_RuntimeMessageLevel.Warning, "Warning: Provided edge is only taken into account in case of structural plates. In case of structural beams, the line load always acts on the beam's reference edge. On iteration: " + DA.Iteration);
-                    return null;
                 }
                 edge = beam.Edge;
             }
