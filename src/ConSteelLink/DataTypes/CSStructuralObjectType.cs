@@ -16,8 +16,8 @@ namespace TeldaVel.DataTypes
 
     public override IStructuralObject Value
     {
-      get => _concreteType.Value;
-      set => _concreteType = CreateCSStructuralObjectType(value);
+      get => _concreteType?.Value;
+      set => _concreteType = value == null ? null : CreateCSStructuralObjectType(value);
     }
 
     #region Constructors
@@ -63,17 +63,17 @@ namespace TeldaVel.DataTypes
 
     public override string ToString()
     {
-      return _concreteType.ToString();
+      return _concreteType?.ToString() ?? string.Empty;
     }
 
     protected override void DrawViewportWiresDerived(GH_PreviewWireArgs args)
     {
-      _concreteType.DrawViewportWires(args);
+      _concreteType?.DrawViewportWires(args);
     }
 
     protected override void DrawViewportMeshesDerived(GH_PreviewMeshArgs args)
     {
-      _concreteType.DrawViewportMeshes(args);
+      _concreteType?.DrawViewportMeshes(args);
     }
 
     public static IStructuralObjectType CreateCSStructuralObjectType(IStructuralObject structuralObject)
