@@ -165,7 +165,7 @@ namespace TeldaVel.DataTypes
       {
         if (_meshCache is null)
         {
-          _meshCache = CalculateMesh(Value);
+          _meshCache = CalculateMesh(Value) ?? new Mesh();
           _meshCache.Transform(Rhino.Geometry.Transform.RotationZYX(0, 0, -Math.PI / 2));
         }
         return _meshCache;
@@ -231,6 +231,9 @@ namespace TeldaVel.DataTypes
     
     public static Mesh CalculateMesh(HaunchedMember haunchedMember)
     {
+      if (haunchedMember is null)
+        return null;
+
       if (haunchedMember?.Section is not null)
       {
         var csSection = haunchedMember.Section.GetBackRefHoldersWhere<RolledIorH>(ConSteel.ModelObjects.General.eReferenceType.tUniSect);
