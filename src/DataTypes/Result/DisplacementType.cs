@@ -35,7 +35,7 @@ namespace TeldaVel.DataTypes.Result
 
         public override string ToString()
         {
-            return Value.ToString();
+            return Value == null ? "Null " + TypeName : Value.ToString();
         }
 
         public override string TypeName
