@@ -370,7 +370,7 @@ namespace TeldaVel.DataTypes
 
             public readonly List<double> forces = new List<double>();
             public readonly List<double> bendingMoments = new List<double>();
-            public BoundingBox BoundingBox;
+            public BoundingBox BoundingBox = Rhino.Geometry.BoundingBox.Empty;
 
             public NodeLoadDisplayProxy(double globalScalingFactorUsed) : base(globalScalingFactorUsed)
             {
