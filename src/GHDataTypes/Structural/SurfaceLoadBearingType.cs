@@ -73,6 +73,8 @@ namespace TeldaVel.DataTypes
         {
             switch (obj)
             {
+                case null:
+                    return null;
                 case Plate plate:
                     return new PlateType(plate);
                 case LoadTransferSurface surface:
