@@ -113,7 +113,7 @@ namespace TeldaVel.DataTypes
 
 
 					var breps =	Brep.CreatePlanarBreps(lineCurves, 0.01);
-					if(breps.Count() == 1)
+					if(breps != null && breps.Count() == 1)
 						args.Pipeline.DrawBrepShaded(breps[0], new Rhino.Display.DisplayMaterial( args.Color, 0.5));
 				}
 			}
