@@ -102,7 +102,7 @@ namespace TeldaVel.DataTypes
 
 		public override BoundingBox Boundingbox
 		{
-			get { return BrepCache.GetBoundingBox(false); }
+			get { return BrepCache == null ? BoundingBox.Empty : BrepCache.GetBoundingBox(false); }
 		}
 
 		public override string ToString()
@@ -160,6 +160,7 @@ namespace TeldaVel.DataTypes
 
 		protected override void DrawViewportWiresDerived(GH_PreviewWireArgs args)
 		{
+			if (BrepCache == null) return;
 			foreach (var crv in BrepCache.GetWireframe(-1))
 				args.Pipeline.DrawCurve(crv, args.Color);
 		}
