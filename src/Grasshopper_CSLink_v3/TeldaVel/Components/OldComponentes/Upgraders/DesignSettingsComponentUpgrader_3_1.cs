@@ -43,9 +43,12 @@ namespace TeldaVel.Components.OldComponents.Upgraders
 
             var oldTypeParam = GetOld_DesignOrderParam();
 
+            var oldSources = newComponent.Params.Input[1].Sources.ToList();
             newComponent.Params.UnregisterInputParameter(newComponent.Params.Input[1]);
 
-            newComponent.Params.RegisterInputParam(GetNewDesignOrderParam(oldTypeParam), 1);
+            var newParam = GetNewDesignOrderParam(oldTypeParam);
+            newComponent.Params.RegisterInputParam(newParam, 1);
+            foreach (var source in oldSources) newParam.AddSource(source);
             return newComponent;
         }
     }
