@@ -87,6 +87,11 @@ namespace Rhino.Geometry
             double a = VectorAngle(this, other);
             return a != RhinoMath.UnsetValue && Math.Abs(a - Math.PI / 2) <= angleTolerance;
         }
+        public int IsParallelTo(Vector3d other, double angleTolerance)
+        {
+            double a = VectorAngle(this, other);
+            return a == RhinoMath.UnsetValue ? 0 : a <= angleTolerance ? 1 : a >= Math.PI - angleTolerance ? -1 : 0;
+        }
         internal Vector3d Unit() { var v = this; v.Unitize(); return v; }
         internal Vector3d Perpendicular()
         {
@@ -158,7 +163,7 @@ namespace Rhino.Geometry
             return true;
         }
         public Point3d ClosestPoint(Point3d testPoint) => testPoint - ZAxis * DistanceTo(testPoint);
-        internal double DistanceTo(Point3d testPoint) => (testPoint - Origin) * ZAxis;
+        public double DistanceTo(Point3d testPoint) => (testPoint - Origin) * ZAxis;
         public bool Translate(Vector3d delta) { Origin += delta; return true; }
         public bool Rotate(double angle, Vector3d axis) => Transform(Geometry.Transform.Rotation(angle, axis, Origin));
         public bool Transform(Transform xform)

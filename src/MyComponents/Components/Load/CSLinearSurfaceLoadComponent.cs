@@ -284,7 +284,7 @@ namespace TeldaVel.Components.Load
 					return null;
 				}
 
-				if (Math.Abs(Rhino.Geometry.Vector3d.VectorAngle(surfacePlaneLBBearing.ZAxis, surfacePlaneLBPolygon.ZAxis)) > 0.0001)
+				if (surfacePlaneLBBearing.ZAxis.IsParallelTo(surfacePlaneLBPolygon.ZAxis, 0.0001) == 0 || Math.Abs(surfacePlaneLBBearing.DistanceTo(surfacePlaneLBPolygon.Origin)) > 0.0001)
 				{
 					AddRuntimeMessage(GH_RuntimeMessageLevel.Error,
 						"Error: specified polygon and load bearing surface are not coplanar. On iteration: " + DA.Iteration);
