@@ -163,10 +163,16 @@ namespace TeldaVel.DataTypes
 			if (!curve.ClosestPoint(Adapter.Point3dToPoint3d(pEe), out pEnd, 0.0001)) return;
 			
 			
+			bool reversed = pStt > pEnd;
 			double newVal = (pStt < pEnd) ? pStt : pEnd;
 			pEnd = (pEnd > pStt) ? pEnd : pStt;
 			pStt = newVal;
 			curve = curve.Trim(pStt, pEnd);
+			if (reversed && curve.Reverse())
+			{
+				pStt = curve.Domain.T0;
+				pEnd = curve.Domain.T1;
+			}
 
 			
 
