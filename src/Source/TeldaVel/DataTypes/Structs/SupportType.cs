@@ -146,11 +146,11 @@ namespace TeldaVel.DataTypes
             if (scaledToView)
             {
                 Vector3d cameraToPoint = point - args.Viewport.CameraLocation;
-                scaling = cameraToPoint.Length / 10000;
+                scaling *= cameraToPoint.Length / 10000;
             }
             else
             {
-                scaling = 1;
+                scaling = 2.0;
             }
 
             var transform = Transform.Scale(point, scaling * GlobalScalingFactor);
