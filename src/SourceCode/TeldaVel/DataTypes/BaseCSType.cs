@@ -14,7 +14,7 @@ namespace TeldaVel.DataTypes
         where T : IValidable, IModelObject
     {
         public static IReadOnlyList<ConSteelPropertyParameter> Parameters() => null;
-        public sealed override bool IsValid => Value.IsValid();
+        public sealed override bool IsValid => Value?.IsValid() ?? false;
         public IModelObject CSModelObjectValue => Value;
 
 
@@ -29,12 +29,12 @@ namespace TeldaVel.DataTypes
 
             switch (target)
             {
-                case Grasshopper.Kernel.Types.GH_Guid guidTarget:
-                    guidTarget = new Grasshopper.Kernel.Types.GH_Guid(Value?.InstanceGuid ?? Guid.Empty);
+                case var _ when typeof(Q) == typeof(Grasshopper.Kernel.Types.GH_Guid):
+                    var guidTarget = new Grasshopper.Kernel.Types.GH_Guid(Value?.InstanceGuid ?? Guid.Empty);
                     target = (Q)(object)guidTarget;
                     return true;
 
-                case Grasshopper.Kernel.Types.GH_Plane planeTarget:
+                case var _ when typeof(Q) == typeof(Grasshopper.Kernel.Types.GH_Plane):
                     if (Value is ILocalCoordinateSystem localCS && localCS.LocalCoordinateSystem != null)
                     {
                         target = (Q)(object)new Grasshopper.Kernel.Types.GH_Plane(
@@ -43,7 +43,7 @@ namespace TeldaVel.DataTypes
                     }
                     break;
 
-                case CSLayerType csLayerTarget:
+                case var _ when typeof(Q) == typeof(CSLayerType):
                     if (Value is ILayered iLayeredValue &&
                         iLayeredValue.Layer is Layer conSteelLayer)
                     {
@@ -52,7 +52,7 @@ namespace TeldaVel.DataTypes
                     }
                     break;
 
-                case Layer layerTarget:
+                case var _ when typeof(Q) == typeof(Layer):
                     if (Value is ILayered layeredValue)
                     {
                         target = (Q)(object)layeredValue.Layer;
