@@ -139,7 +139,8 @@ namespace TeldaVel.Components
 				//calculate vector3d orth to part.csXOrth
 				Vector3D czIOrth = cszI - cszI.DotProduct(part_cszX.UnitVector) * part_cszX.UnitVector;
 
-				adjustRot = Math.Acos(part_cszZ.UnitVector.DotProduct(czIOrth.UnitVector));
+				double cosRot = part_cszZ.UnitVector.DotProduct(czIOrth.UnitVector);
+				adjustRot = double.IsNaN(cosRot) ? 0 : Math.Acos(Math.Max(-1.0, Math.Min(1.0, cosRot)));
 
 				if (!MathUtil.EqualsWithTolerance(part_cszZ.CrossProduct(czIOrth).UnitVector, part_cszX, 0.0001))
 					adjustRot = -adjustRot;
