@@ -52,7 +52,7 @@ namespace TeldaVel.Components
                 if (portion != null)
                     portionObjs.Add(portion);
                 else
-                    AddRuntimeMessage(GH_RuntimeMessageLevel.Error, $"Objects of type {portionType.Value.GetType().Name} can not be assigned as a portion.");
+                    AddRuntimeMessage(GH_RuntimeMessageLevel.Error, $"Objects of type {portionType.TypeName} can not be assigned as a portion.");
             }
 
             ConSteel.ModelObjects.Structural.FrameCornerWizard obj;
