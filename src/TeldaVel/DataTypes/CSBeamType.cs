@@ -217,7 +217,7 @@ namespace TeldaVel.DataTypes
                         }
                         else
                         {
-                            breps = holeBreps;
+                            continue;
                         }
                     }
                     beamBreps.AddRange(breps);
