@@ -42,7 +42,7 @@ namespace TeldaVel.DataTypes
 
         public class NodeLoadDisplayProxy : LoadDisplayProxy
         {
-            public BoundingBox BoundingBox;
+            public BoundingBox BoundingBox = BoundingBox.Empty;
 
             public IEnumerable<Line> Shafts => shafts;
 
@@ -198,14 +198,17 @@ namespace TeldaVel.DataTypes
             // transform to the current plane
             arcX.Transform(toPlane);
             _displayProxy.arcs.Add(arcX);
+            _displayProxy.BoundingBox.Union(arcX.BoundingBox());
             _displayProxy.bendingMoments.Add(Value.Mx * Value.Multiplier);
 
             arcY.Transform(toPlane);
             _displayProxy.arcs.Add(arcY);
+            _displayProxy.BoundingBox.Union(arcY.BoundingBox());
             _displayProxy.bendingMoments.Add(Value.My * Value.Multiplier);
 
             arcZ.Transform(toPlane);
             _displayProxy.arcs.Add(arcZ);
+            _displayProxy.BoundingBox.Union(arcZ.BoundingBox());
             _displayProxy.bendingMoments.Add(Value.Mz * Value.Multiplier);
 
             lineX.Transform(toPlane);
