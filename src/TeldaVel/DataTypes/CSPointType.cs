@@ -102,7 +102,8 @@ namespace TeldaVel.DataTypes
                 else
                 {
                     GH_Point ghPoint = new GH_Point();
-                    if (c.CastTo(out ghPoint) || ghPoint.CastFrom(c))
+                    if (c.CastTo(out GH_Point castPoint) && castPoint != null) ghPoint = castPoint;
+                    if (ghPoint == castPoint || ghPoint.CastFrom(c))
                     {
                         Value = new CsPoint3d(Adapter.Point3dToPoint3d(ghPoint.Value));
                         return true;
