@@ -15,7 +15,7 @@ namespace TeldaVel.DataTypes
         
         public override ISurfaceLoadBearing Value
         {
-            get { return _concreteType.Value; }
+            get { return _concreteType?.Value; }
             set { _concreteType = CreateCSPlateLoadBearingType(value); }
         }
         public static ICSSurfaceLoadBearingType CreateCSPlateLoadBearingType(ISurfaceLoadBearing obj)
@@ -69,20 +69,20 @@ namespace TeldaVel.DataTypes
 
         protected override bool CastToDerived<Q>(ref Q target)
         {
-            return _concreteType.CastTo(out target);
+            return _concreteType != null && _concreteType.CastTo(out target);
         }
 
         public override string ToString()
         {
-            return _concreteType.ToString();
+            return _concreteType?.ToString() ?? "Null";
         }
         public void DrawViewportWires(GH_PreviewWireArgs args)
         {
-            _concreteType.DrawViewportWires(args);
+            _concreteType?.DrawViewportWires(args);
         }
         public void DrawViewportMeshes(GH_PreviewMeshArgs args)
         {
-            _concreteType.DrawViewportMeshes(args);
+            _concreteType?.DrawViewportMeshes(args);
         }
         
         public bool GetGHSurface(out GH_Surface surface)
