@@ -99,6 +99,8 @@ namespace TeldaVel.DataTypes
         /// <param name="color"></param>
         protected override void DrawViewportWiresDerived(Grasshopper.Kernel.GH_PreviewWireArgs args, Color color)
         {
+            if(DisplayProxy == null)
+                return;
             int i = 0;
             foreach(var item in DisplayProxy.Shafts)
             {
@@ -149,7 +151,7 @@ namespace TeldaVel.DataTypes
             if(new CSPolygonType(Value.Polygon).CastTo(ref surface))
             {
                 var meshes = Rhino.Geometry.Mesh.CreateFromBrep(surface.Value, new Rhino.Geometry.MeshingParameters(0, 100));
-                if(meshes.Length != 1)
+                if(meshes == null || meshes.Length != 1)
                     return;
                 var mesh = meshes[0];
                 _displayProxy = new SurfaceLoadDisplayProxy(LoadDisplayProxy.ScalingFactor);
@@ -268,19 +270,19 @@ namespace TeldaVel.DataTypes
                             {
                                 case eAxis.X:
                                     var xmoveVector = (pos - v).Length * ((SurfaceLoad)linLoad).LocalCoordSys.X * (inverted ? -1 : 1);
-                                    var xmLength = xmoveVector.Length / GetDisplayMultiplier() * (inverted ? 1 : -1);
+                                    var xmLength = xmoveVector.Length / GetDisplayMultiplier() * Value.Multiplier * (inverted ? 1 : -1);
                                     pos = new Rhino.Geometry.Point3d(v.X, v.Y, v.Z) + xmoveVector.Vector3dToVector3d();
                                     shafts.Add(new SurfaceLoadDisplayProxy.Shaft(new Rhino.Geometry.Line(pos, v), xmLength));
                                     break;
                                 case eAxis.Y:
                                     var ymoveVector = (pos - v).Length * ((SurfaceLoad)linLoad).LocalCoordSys.Y * (inverted ? -1 : 1);
-                                    var ymLength = ymoveVector.Length / GetDisplayMultiplier() * (inverted ? 1 : -1);
+                                    var ymLength = ymoveVector.Length / GetDisplayMultiplier() * Value.Multiplier * (inverted ? 1 : -1);
                                     pos = new Rhino.Geometry.Point3d(v.X, v.Y, v.Z) + ymoveVector.Vector3dToVector3d();
                                     shafts.Add(new SurfaceLoadDisplayProxy.Shaft(new Rhino.Geometry.Line(pos, v), ymLength));
                                     break;
                                 case eAxis.Z:
                                     var zmoveVector = (pos - v).Length * ((SurfaceLoad)linLoad).LocalCoordSys.Z * (inverted ? -1 : 1);
-                                    var zmLength = zmoveVector.Length / GetDisplayMultiplier() * (inverted ? 1 : -1);
+                                    var zmLength = zmoveVector.Length / GetDisplayMultiplier() * Value.Multiplier * (inverted ? 1 : -1);
                                     shafts.Add(new SurfaceLoadDisplayProxy.Shaft(new Rhino.Geometry.Line(pos, v), zmLength));
                                     break;
                             }
