@@ -74,7 +74,11 @@ namespace TeldaVel.Components.General
         private Dictionary<string, string> GetParsedPredefinedVariables(GH_Structure<GH_String> predefinedVariables) {
             Dictionary<string, string> dictionary = new Dictionary<string, string>();
             List<string> errors = new List<string>();
-            predefinedVariables.Cast<GH_String>().ToList().ForEach(inputString => dictionary = PredefinedVariablesParser.ParsePredefinedVariables(inputString.ToString(), errors));
+            predefinedVariables.Cast<GH_String>().ToList().ForEach(inputString => {
+                foreach (KeyValuePair<string, string> pair in PredefinedVariablesParser.ParsePredefinedVariables(inputString.ToString(), errors)) {
+                    dictionary[pair.Key] = pair.Value;
+                }
+            });
 
             if (errors.Count > 0) {
                 errors.ForEach(message => AddRuntimeMessage(GH_RuntimeMessageLevel.Warning, message));
