@@ -94,7 +94,7 @@ namespace TeldaVel.DataTypes.General
         {
             if (typeof(Q) == typeof(PortionFolderType))
             {
-                target = (Q)(object)Value;
+                target = (Q)(object)this;
                 return true;
             }
 
