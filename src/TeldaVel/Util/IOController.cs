@@ -202,7 +202,10 @@ namespace TeldaVel.Util
             Dictionary<Guid, ISerializable> models = new Dictionary<Guid, ISerializable>();
             foreach (ModelObject item in model.AsList)
             {
-                models.Add(item.InstanceGuid, item);
+                if (duplicateGuidHandler != null && models.ContainsKey(item.InstanceGuid))
+                    duplicateGuidHandler(models, item);
+                else
+                    models.Add(item.InstanceGuid, item);
             }
             SendDictionaryThroughPipe(models, timeout, duplicateGuidHandler);
         }
