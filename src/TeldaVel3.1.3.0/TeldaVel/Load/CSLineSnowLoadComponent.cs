@@ -182,6 +182,7 @@ namespace TeldaVel.Components.Load {
             }
 
             CSPolygonType cSPolygon = new CSPolygonType(plate.Polygon);
+            IEdge calculatedEdge = null;
 
             GH_Surface surface = null;
             if (cSPolygon.CastTo(ref surface)) {
@@ -189,12 +190,12 @@ namespace TeldaVel.Components.Load {
                 CSEdgeType actionEdge = new CSEdgeType(inputParameters.ActionEdge);
                 if (actionEdge.CastTo(ref actionCurve)) {
                     if (Intersection.CurveBrep(actionCurve.Value, surface.Value, 0.0001, out Curve[] intersectionCurves, out Point3d[] _)) {
-                        return CalculateEdgeOverlaps(dataAccess, actionCurve, actionEdge, intersectionCurves);
+                        calculatedEdge = CalculateEdgeOverlaps(dataAccess, actionCurve, actionEdge, intersectionCurves);
                     }
                 }
             }
 
-            if (inputParameters.ActionEdge == null) {
+            if (calculatedEdge == null) {
                 AddRuntimeMessage(
                     GH_RuntimeMessageLevel.Error,
                     $"Error: Could not acquire correct overlapping edge with the provided plate. On iteration: {dataAccess.Iteration}");
@@ -208,7 +209,7 @@ namespace TeldaVel.Components.Load {
                     $"In case of plates, the eccentricities are not taken into account. On iteration: {dataAccess.Iteration}");
             }
 
-            return null;
+            return calculatedEdge;
         }
 
         private IEdge CalculateEdgeOverlaps(IGH_DataAccess dataAccess, GH_Curve ghCurve, CSEdgeType actionEdge, Curve[] overLaps) {
