@@ -132,7 +132,7 @@ namespace TeldaVel.DataTypes
 
         protected override bool CastToDerived<Q>(ref Q target)
         {
-            if (target is SupportType)
+            if (typeof(Q) == typeof(SupportType))
             {
                 target = (Q)(object)new SupportType(Value?.Support);
                 return true;
