@@ -131,17 +131,17 @@ namespace TeldaVel.DataTypes
 
         protected override bool CastToDerived<Q>(ref Q target)
         {
-            if (target is CSPointType)
+            if (typeof(Q) == typeof(CSPointType))
             {
-                target = (Q)(object)Value.CSPoint;
+                target = (Q)(object)new CSPointType(Value.CSPoint);
                 return true;
             }
-            if (target is GH_Point)
+            if (typeof(Q) == typeof(GH_Point))
             {
                 target = (Q)(object)new GH_Point(Util.Adapter.Point3dToPoint3d(Value.Point));
                 return true;
             }
-            if (target is SupportType)
+            if (typeof(Q) == typeof(SupportType))
             {
                 target = (Q)(object)new SupportType(Value?.Support);
                 return true;
