@@ -835,7 +835,7 @@ namespace TeldaVel.DataTypes
                 case eEccType.TOP_START_CORNER:
                 case eEccType.TOP_CENTER_CORNER:
                 case eEccType.TOP_END_CORNER:
-                    hunchedMember = Value.GetHaunchesOverlappingPoint(point.Point3dToPoint3d()).Where(h => h.Placement == HaunchPlacement.BOTTOM || h.Placement == HaunchPlacement.TOP_AND_BOTTOM).FirstOrDefault();
+                    hunchedMember = Value.GetHaunchesOverlappingPoint(point.Point3dToPoint3d()).Where(h => h.Placement == HaunchPlacement.TOP_AND_BOTTOM || h.Placement == ((eEccType == eEccType.BOTTOM_START_CORNER || eEccType == eEccType.BOTTOM_CENTER_CORNER || eEccType == eEccType.BOTTOM_END_CORNER) ? HaunchPlacement.BOTTOM : HaunchPlacement.TOP)).FirstOrDefault();
                     if (hunchedMember != null)
                     {
                         var caString = CSEdgeType.CreateCSEdgeType(Value.Edge);
