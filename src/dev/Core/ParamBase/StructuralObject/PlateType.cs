@@ -138,7 +138,7 @@ namespace TeldaVel.DataTypes
         /// </summary>
         public override string TypeDescription => Resources.Strings.Struct.Plate.Plate_Name;
 
-        public override BoundingBox Boundingbox => BrepCache.GetBoundingBox(false);
+        public override BoundingBox Boundingbox => BrepCache?.GetBoundingBox(false) ?? BoundingBox.Empty;
 
         public ConSteel.ModelObjects.General.Layer Layer => Value.Layer as ConSteel.ModelObjects.General.Layer;
 
