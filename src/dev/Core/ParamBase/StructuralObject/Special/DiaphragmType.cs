@@ -158,6 +158,7 @@ namespace TeldaVel.DataTypes
         public void DrawViewportWires(GH_PreviewWireArgs args)
         {
             _boundingBox = BoundingBox.Unset;
+            if (Value is null) return;
             foreach (var line in Lines)
             {
                 var transform = Transform.PlaneToPlane(SignBasePlane, Adapter.PlaneToPlane(Value.LoadTransferSurface.Polygon.LocalCoordinateSystem.Value));
@@ -167,10 +168,10 @@ namespace TeldaVel.DataTypes
                 _boundingBox.Union(placedLine.To);
                 _ = args.Pipeline.DrawLine(placedLine, Color.Black);
             }
-            surfaceDisplayProxy.DrawViewportWires(args);
+            surfaceDisplayProxy?.DrawViewportWires(args);
         }
 
-        public void DrawViewportMeshes(GH_PreviewMeshArgs args) => surfaceDisplayProxy.DrawViewportMeshes(args);
+        public void DrawViewportMeshes(GH_PreviewMeshArgs args) => surfaceDisplayProxy?.DrawViewportMeshes(args);
 
         /// <summary>
         /// The user friendly shortened name for this type.
