@@ -370,12 +370,18 @@ namespace TeldaVel.DataTypes
                 return;
             }
 
+            var reversed = start > end;
             var temp = start;
 
             start = start < end ? start : end;
             end = end > start ? end : temp;
 
             curve = curve.Trim(start, end);
+            if (reversed && curve.Reverse())
+            {
+                start = curve.Domain.T0;
+                end = curve.Domain.T1;
+            }
 
             var arrowCount = (int)(curve.GetLength() / ApproxArrowSpacing);
 

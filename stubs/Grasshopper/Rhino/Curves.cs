@@ -151,6 +151,7 @@ namespace Rhino.Geometry
             return parts.Count == 0 ? null : FromSegs(parts);
         }
 
+        public bool Reverse() { Segs = Reversed().Segs; return true; }
         internal Curve Reversed()
         {
             var segs = Segs.AsEnumerable().Reverse().Select(s => s.Reversed(-s.T1, -s.T0));
