@@ -66,9 +66,12 @@ namespace TeldaVel.Components.OldComponents.Upgraders
 
             var oldTypeParam = GetOld_LoadCombinationTypeParam();
 
+            var oldSources = newComponent.Params.Input[3].Sources.ToList();
             newComponent.Params.UnregisterInputParameter(newComponent.Params.Input[3]);
 
-            newComponent.Params.RegisterInputParam(GetNewTypeParam(oldTypeParam), 3);
+            var newParam = GetNewTypeParam(oldTypeParam);
+            newComponent.Params.RegisterInputParam(newParam, 3);
+            foreach (var source in oldSources) newParam.AddSource(source);
             return newComponent;
         }
     }
