@@ -51,22 +51,22 @@ namespace TeldaVel.DataTypes
 
         protected override bool CastToDerived<Q>(ref Q target)
         {
-            return ((IGH_Goo)_concreteType).CastTo(out target);
+            return _concreteType != null && ((IGH_Goo)_concreteType).CastTo(out target);
         }
 
         public override string ToString()
         {
-            return ((IGH_Goo)_concreteType).ToString();
+            return ((IGH_Goo)_concreteType)?.ToString() ?? "";
         }
 
         public void DrawViewportWires(GH_PreviewWireArgs args)
         {
-            ((IGH_PreviewData)_concreteType).DrawViewportWires(args);
+            ((IGH_PreviewData)_concreteType)?.DrawViewportWires(args);
         }
 
         public void DrawViewportMeshes(GH_PreviewMeshArgs args)
         {
-            ((IGH_PreviewData)_concreteType).DrawViewportMeshes(args);
+            ((IGH_PreviewData)_concreteType)?.DrawViewportMeshes(args);
         }
 
         public static ICSSurfaceLoadBearingType CreateCSPlateLoadBearingType(ISurfaceLoadBearing obj)
