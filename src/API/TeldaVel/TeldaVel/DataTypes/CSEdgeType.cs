@@ -75,11 +75,11 @@ namespace TeldaVel.DataTypes
         #region Methods
         public override string ToString()
         {
-            return _concreteType.ToString();
+            return _concreteType?.ToString() ?? "";
         }
         protected override void DrawViewportWiresDerived(Grasshopper.Kernel.GH_PreviewWireArgs args)
         {
-            _concreteType.DrawViewportWires(args);
+            _concreteType?.DrawViewportWires(args);
         }
         protected override void DrawViewportMeshesDerived(Grasshopper.Kernel.GH_PreviewMeshArgs args)
         { }
