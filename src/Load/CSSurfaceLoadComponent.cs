@@ -150,7 +150,7 @@ namespace TeldaVel.Components.Load
 				}
 
 				var angle = Math.Abs(Vector3d.VectorAngle(LBSPlane.ZAxis, innerPolyPlane.ZAxis)) % Math.PI;
-				if(angle > 0.0001 && angle < (Math.PI - 0.0001))
+				if(angle > 0.0001 && angle < (Math.PI - 0.0001) || Math.Abs(LBSPlane.DistanceTo(innerPolyPlane.Origin)) > 0.0001)
 				{
 					this.AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "Error: specified polygon and load bearing surface are not coplanar. On iteration: " + DA.Iteration);
 					return null;
