@@ -140,11 +140,17 @@ namespace TeldaVel.Tests
         public void UpgraderSwapsTheOldDesignSettingsComponentKeepingItsOrder()
         {
 #pragma warning disable CS0612
+            Grasshopper.Instances.ComponentServer.LoadAssembly(typeof(GrasshopperComponentsInfo).Assembly);
             var upgrader = Grasshopper.Instances.ComponentServer.Upgraders.Single(u => u.UpgradeFrom == DesignSettingsComponent_3_1.ComponentGuidStatic);
             var doc = new GH_Document();
             var old = doc.Place<DesignSettingsComponent_3_1>();
+            var wired = doc.Place<DesignSettingsComponent_3_1>();
 #pragma warning restore CS0612
             old.Set(1, "SecondOrder");
+            var order = new Grasshopper.Kernel.Parameters.Param_String();
+            order.SetPersistentData("SecondOrder");
+            doc.AddObject(order, false);
+            wired.Params.Input[1].AddSource(order);
             doc.Solve();
             Assert.NotEmpty(old.Errors());
 
@@ -154,6 +160,10 @@ namespace TeldaVel.Tests
             Assert.IsType<EnumParam<DesignOrder>>(upgraded.Params.Input[1]);
             Assert.DoesNotContain(old, doc.Objects);
             Assert.Equal(DesignOrder.SecondOrder, upgraded.Single<DesignSettings>().DesignOrder);
+
+            var rewired = (DesignSettingsComponent)upgrader.Upgrade(wired, doc);
+            doc.Solve();
+            Assert.Equal(DesignOrder.SecondOrder, rewired.Single<DesignSettings>().DesignOrder);
         }
 
         [Fact]

@@ -133,7 +133,7 @@ namespace TeldaVel.Tests
             var doc = new GH_Document();
             var descript = doc.Place<CSDescriptComponent>();
             descript.Set(0, file);
-            descript.Set(1, "a = 1\n$b$ = \"two\"\nbad");
+            descript.Set(1, "a = 1", "$b$ = \"two\"\nbad");
             var conn = SupportOnly(doc);
             conn.Wire(7, descript);
             doc.Solve();
@@ -180,7 +180,7 @@ namespace TeldaVel.Tests
 
             // the section as ConSteel holds it, with the beam whose section has since changed in Grasshopper
             var read = doc.Place<CSLiveInputComponent>();
-            read.Set(0, "Section");
+            read.Set(0, "Section", "Beam");
             read.Set(1, true);
             var mixed = doc.Place<ConSteelModelComponent>();
             mixed.Wire(0, beam);

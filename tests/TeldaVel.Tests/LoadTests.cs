@@ -115,8 +115,10 @@ namespace TeldaVel.Tests
         {
             var beam = Beam();
             var (doc, c, lc) = Load<CSLineLoadComponent>(beam);
+            c.Set(3, new Line(new Point3D(0, 1000, 0), new Point3D(6000, 1000, 0)));
             c.Set(8, -5.0); c.Set(11, -8.0); c.Set(12, 1.2); c.Set(17, 1000.0); c.Set(19, 500.0);
             doc.Solve();
+            Assert.Contains("only taken into account in case of structural plates", Only(c, GH_RuntimeMessageLevel.Warning));
 
             var load = c.Single<LineLoad>();
             Assert.Same(lc.Single<LoadCase>(), load.LoadCase);
@@ -235,6 +237,21 @@ namespace TeldaVel.Tests
 
             var load = (LinearSurfaceLoad)c.Single<SurfaceLoad>();
             Assert.Equal((eLinearityDirection.YAxis, new Point3D(0, 3000, 0), -2f), (load.Distribution, load.Point2.Value, load.Load2));
+        }
+
+        // the outline may run either way round, but must lie in the plate's plane
+        [Theory]
+        [InlineData(0.0, true, null)]
+        [InlineData(500.0, false, "not coplanar")]
+        public void LinearSurfaceLoadTakesAnOutlineOfEitherWindingOnlyInThePlatesPlane(double z, bool reversed, string error)
+        {
+            var corners = new[] { new Point3D(1000, 1000, z), new Point3D(3000, 1000, z), new Point3D(3000, 2000, z), new Point3D(1000, 2000, z) };
+            var outline = Outline(reversed ? corners.Reverse().ToArray() : corners);
+            var (doc, c, _) = Load<CSLinearSurfaceLoadComponent>(Plate());
+            c.Set(3, outline); c.Set(7, new Pt(0, 0, 0)); c.Set(8, -1.0); c.Set(9, new Pt(4000, 0, 0));
+            doc.Solve();
+            if (error == null) Assert.Same(outline, c.Single<SurfaceLoad>().Polygon);
+            else Assert.Contains(error, Only(c));
         }
 
         [Theory]

@@ -135,6 +135,10 @@ namespace TeldaVel.Tests
             var points = Place<LinkPointComponent>(null, null, new GH_Point(new Point3d(3000, 0, 0)), new GH_Point(new Point3d(3000, 0, 800)),
                 Line(Span), Line(new RLine(new Point3d(0, 0, 800), new Point3d(6000, 0, 800))), Release("rigid"));
             points.Set(9, new Vector3d(0, -1, 0));
+            // a slanted link given its own local Z stays unturned
+            var slanted = Place<LinkPointComponent>(null, null, new GH_Point(new Point3d(3000, 0, 0)), new GH_Point(new Point3d(3000, 444, 956)),
+                Line(Span), Line(new RLine(new Point3d(0, 444, 956), new Point3d(6000, 444, 956))), Release("rigid"));
+            slanted.Set(9, new Vector3d(0, -956, 444));
             doc.Solve();
 
             var l = lines.Single<LinkLine>();
@@ -143,6 +147,7 @@ namespace TeldaVel.Tests
             Assert.Equal((800.0, 800.0, "rigid"), (p.LinkB.Value.Z, p.LinkBRefEdge.StartNode.Value.Z, p.Release.Name));
             // the link's local Z, world X for a vertical link, is turned about the link onto the given -Y
             Assert.Equal(-Math.PI / 2, p.RotationRad, 6);
+            Assert.Equal(0, slanted.Single<LinkPoint>().RotationRad, 6);
         }
 
         [Fact]
@@ -298,6 +303,8 @@ namespace TeldaVel.Tests
                 structural.VolatileData.AllData(true).Cast<CSStructuralObjectType>().Select(t => t.Value));
             Assert.Equal(new object[] { plate.Single<Plate>(), lts.Single<LoadTransferSurface>() },
                 bearing.VolatileData.AllData(true).Cast<SurfaceLoadBearingType>().Select(t => t.Value));
+            Assert.True(beam.Params.Output[0].VolatileData.AllData(true).Cast<IGH_Goo>().Single().CastTo(out GH_Guid id));
+            Assert.Equal(beam.Single<Beam>().InstanceGuid, id.Value);
         }
     }
 }

@@ -108,6 +108,8 @@ namespace TeldaVel.Tests
             var edge = es.Single<SupportEdge>();
             Assert.Same(beam.Single<Beam>().Edge, edge.Edge);
             Assert.Equal(eDirectionType.INDIRECT, edge.DirectionType);
+            Assert.True(es.Params.Output[0].VolatileData.AllData(true).Cast<Grasshopper.Kernel.Types.IGH_Goo>().Single().CastTo(out DataTypes.SupportType support));
+            Assert.Same(edge.Support, support.Value);
         }
 
         [Fact]
