@@ -65,9 +65,8 @@ namespace TeldaVel.Components
 		private bool saveFileOverrideFromGUI = false;
 		private bool executeDescriptFromGUI = false;
 		private Exception lastProblem;
-		private Action<Dictionary<Guid, ISerializable>, IModelObject> bh => ( objects, duplicate ) =>
+		private Action<Dictionary<Guid, ISerializable>, IModelObject> reportDuplicateGuids => ( objects, duplicate ) =>
 			DuplicateGuidHandler( AddRuntimeMessage, objects[ duplicate.InstanceGuid ] as IModelObject, duplicate );
-		private Action<Dictionary<Guid, ISerializable>, IModelObject> bi => bh;
 
 		public static Guid ComponentGuidStatic => new Guid( ConnectionComponentNames.Component_Guid );
 		public override Guid ComponentGuid => ComponentGuidStatic;
@@ -269,7 +268,7 @@ namespace TeldaVel.Components
 			{
 				IOController
 					.GetInstance( GH_DocumentRoot )
-					.SaveImportFile( model, inputParameters.FilePath, bh );
+					.SaveImportFile( model, inputParameters.FilePath, reportDuplicateGuids );
 			} catch ( Exception exception )
 			{
 				lastProblem = exception;
@@ -393,7 +392,7 @@ namespace TeldaVel.Components
 		private void
 			SendModelToConSteel( ConSteelModel model, TimeSpan timeout, IOController ioController )
 		{
-			ioController.SendThroughPipe( model, timeout, bi );
+			ioController.SendThroughPipe( model, timeout, reportDuplicateGuids );
 		}
 
 		private void ClearLastError()
