@@ -45,28 +45,28 @@ namespace TeldaVel.DataTypes
 
         public override string TypeDescription => Strings.Param.SurfaceLoadBearingParam.SurfaceLoadBearingDesc;
 
-        public BoundingBox Boundingbox => ((IGH_PreviewData)_concreteType)?.ClippingBox ?? BoundingBox.Empty;
+        public BoundingBox Boundingbox => _concreteType?.ClippingBox ?? BoundingBox.Empty;
 
         public BoundingBox ClippingBox => Boundingbox;
 
         protected override bool CastToDerived<Q>(ref Q target)
         {
-            return _concreteType != null && ((IGH_Goo)_concreteType).CastTo(out target);
+            return _concreteType != null && _concreteType.CastTo(out target);
         }
 
         public override string ToString()
         {
-            return ((IGH_Goo)_concreteType)?.ToString() ?? "";
+            return _concreteType?.ToString() ?? "";
         }
 
         public void DrawViewportWires(GH_PreviewWireArgs args)
         {
-            ((IGH_PreviewData)_concreteType)?.DrawViewportWires(args);
+            _concreteType?.DrawViewportWires(args);
         }
 
         public void DrawViewportMeshes(GH_PreviewMeshArgs args)
         {
-            ((IGH_PreviewData)_concreteType)?.DrawViewportMeshes(args);
+            _concreteType?.DrawViewportMeshes(args);
         }
 
         public static ICSSurfaceLoadBearingType CreateCSPlateLoadBearingType(ISurfaceLoadBearing obj)
