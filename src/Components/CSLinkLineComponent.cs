@@ -116,7 +116,8 @@ namespace TeldaVel.Components
             Point3d startB = lineB.StartCSPoint.Value;
             Point3d endB = lineB.EndCSPoint.Value;
 
-            if ((startA - startB != endA - endB) || ((startA - endB == endA - startB) && !startA.EqualsWithTolerance(startB)))
+            if (!(startA + (endB - startB)).EqualsWithTolerance(endA) || ((startA - endB == endA - startB) && !startA.EqualsWithTolerance(startB))
+                || !((startA - startB) * (endA - startA) / lineA.Length).EqualsWithTolerance(0))
             {
                 AddRuntimeMessage(GH_RuntimeMessageLevel.Warning, "Lines must be not translated in axis direction relative to each other. (eg, they must form a rectangle, wtih their ends connected)");
                 return null;

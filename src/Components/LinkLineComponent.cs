@@ -93,7 +93,8 @@ namespace TeldaVel.Components
             var epsilNonPerp = (lineAStart - lineBEnd);
             var epsilNonAx = (lineAEnd - lineBStart);
 
-            if (!ConSteel.MathObjects.MathUtil.EqualsWithTolerance(epsilPerp, epsilAx, 0.0001) || ConSteel.MathObjects.MathUtil.EqualsWithTolerance(epsilNonPerp, epsilNonAx, 0.0001))
+            if (!ConSteel.MathObjects.MathUtil.EqualsWithTolerance(epsilPerp, epsilAx, 0.0001) || ConSteel.MathObjects.MathUtil.EqualsWithTolerance(epsilNonPerp, epsilNonAx, 0.0001)
+                || !ConSteel.MathObjects.MathUtil.EqualsWithTolerance(epsilPerp.DotProduct(lineA.LineVector.UnitVector), 0, 0.0001))
             {
                 this.AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "Lines must be not translated in axis direction relative to each other. (eg, they " +
                     "must form a rectangle, wtih their ends connected)");

@@ -269,6 +269,7 @@ namespace TeldaVel.Tests
             IGH_Component LineLink(RLine b) => Place<LinkLineComponent>(null, null, Line(Span), Line(b), Release("rigid"));
             var shorter = LineLink(new RLine(new Point3d(0, 500, 0), new Point3d(5000, 500, 0)));
             var reversed = LineLink(new RLine(new Point3d(6000, 500, 0), new Point3d(0, 500, 0)));
+            var shifted = LineLink(new RLine(new Point3d(1000, 500, 0), new Point3d(7000, 500, 0)));
             var capped = LineLink(new RLine(new Point3d(0, 500, 0), new Point3d(6000, 500, 0)));
             capped.Set(5, 2.0);
             var off = Place<LinkPointComponent>(null, null, new GH_Point(new Point3d(3000, 10, 0)), new GH_Point(new Point3d(3000, 0, 800)),
@@ -277,6 +278,7 @@ namespace TeldaVel.Tests
 
             Assert.Contains("equal length", shorter.Errors().Single());
             Assert.Contains("must form a rectangle", reversed.Errors().Single());
+            Assert.Contains("must form a rectangle", shifted.Errors().Single());
             Assert.Equal(1, capped.Single<LinkLine>().InterfacePosition);
             Assert.Contains("capped between 0 and 1", capped.RuntimeMessages(GH_RuntimeMessageLevel.Warning).Single());
             Assert.Contains("LinkA is not on provided edge", off.Errors().Single());
