@@ -153,6 +153,7 @@ namespace TeldaVel.Components
                 concreteMat.Name = name;
                 concreteMat.Name = name;
                 concreteMat.Elasticity = elastMod;
+                concreteMat.GammacE = elastSafety;
                 concreteMat.Poisson = poisson;
                 concreteMat.Thermal = themal;
                 concreteMat.Fck = fck;
@@ -175,6 +176,7 @@ namespace TeldaVel.Components
                 {
                     Name = name,
                     Elasticity = elastMod,
+                    GammacE = elastSafety,
                     Poisson = poisson,
                     Exponent = exponent,
                     Thermal = themal,

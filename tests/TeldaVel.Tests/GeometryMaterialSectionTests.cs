@@ -150,6 +150,7 @@ namespace TeldaVel.Tests
             var doc = new GH_Document();
             var c = doc.Place<ConcreteComponent>();
             c.Set(0, "C30/37");
+            c.Set(3, 1.3);
             c.Set(6, 30.0);
             c.Set(16, 1.75);
             var bad = doc.Place<ConcreteComponent>();
@@ -162,6 +163,7 @@ namespace TeldaVel.Tests
             Assert.Equal(30, concrete.Fck);
             Assert.Equal(1.75, concrete.Exponent);
             Assert.Equal(27085, concrete.Elasticity);
+            Assert.Equal(1.3, concrete.GammacE);
             Assert.Equal(2.1, concrete.FinalCreep);
             Assert.Equal(ConcreteMaterialModelType.Linear, concrete.ModelType);
             Assert.Empty(bad.Out(0));

@@ -33,6 +33,7 @@ namespace ConSteel.ModelObjects.Material
     public class Concrete : ModelObject, IMaterial
     {
         public double Elasticity { get; set; }
+        public double GammacE { get; set; }
         public double Poisson { get; set; }
         public double Exponent { get; set; }
         public double Thermal { get; set; }
