@@ -147,6 +147,7 @@ namespace TeldaVel.Components
                 mod.Polygon = pol;
                 mod.BeamDefType = beamDefType;
                 mod.DistributionMethod = distMeth;
+                mod.LoadEccZ = eccZ;
                 mod.Beams.Clear();
                 beams.ForEach(b => mod.Beams.Add(b));
             }

@@ -304,6 +304,13 @@ namespace TeldaVel.Tests
             Assert.Equal((eBeamDefType.WithEntities, eDistMethod.DistributionToEqualBeamDeformation, 150.0), (surface.BeamDefType, surface.DistributionMethod, surface.LoadEccZ));
             Assert.Equal(6000, surface.Polygon.Edges[0].EndNode.Value.X);
             Assert.Same(surface, load.Single<SurfaceLoad>().LoadBearingObject);
+
+            var io = Util.IOController.GetInstance(doc);
+            io.SendThroughPipe();
+            lts.Set(4, 200.0);
+            io.SynchroniseOwnedObjects();
+            var again = lts.Single<LoadTransferSurface>();
+            Assert.Equal((surface.InstanceGuid, 200.0), (again.InstanceGuid, again.LoadEccZ));
         }
 
         [Theory]
