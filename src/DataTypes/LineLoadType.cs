@@ -78,7 +78,7 @@ namespace TeldaVel.DataTypes
             ),
             new ConSteelPropertyParameter(
                 typeof(LineLoad).GetProperty("LocalCoordinateSystem"),
-                new EnumParam<eLoadDirectionType>(eLoadDirectionType.BeamSectionAxesSystem)
+                new Param_Plane()
                 {
                     Name = TeldaVel.Resources.Strings.Loads.LineLoad.LocalCoordinateSys_Name,
                     NickName = TeldaVel.Resources.Strings.Loads.LineLoad.LocalCoordinateSys_NickName,

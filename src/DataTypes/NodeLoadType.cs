@@ -68,7 +68,7 @@ namespace TeldaVel.DataTypes
 
             duplicatedParameters.Add(new ConSteelPropertyParameter(prop, param4));
             prop = typeof(NodeLoad).GetProperty(nameof(NodeLoad.LocalCoordinateSystem));
-            var param5 = new EnumParam<eLoadDirectionType>(eLoadDirectionType.Global)
+            var param5 = new Param_Plane()
             {
                 Name = Strings.Loads.NodeLoad.LocalCoordinateSystem_Name,
                 NickName = Strings.Loads.NodeLoad.LocalCoordinateSystem_NickName,

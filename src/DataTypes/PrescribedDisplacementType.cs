@@ -56,7 +56,7 @@ namespace TeldaVel.DataTypes
                     Access = GH_ParamAccess.item,
                 }),
 
-                new ConSteelPropertyParameter(typeof(PrescribedDisplacement).GetProperty(nameof(ConSteel.ModelObjects.Load.PrescribedDisplacement.LocalCoordinateSystem)), new EnumParam<ConSteel.Constants.eLoadDirectionType>(eLoadDirectionType.Global)
+                new ConSteelPropertyParameter(typeof(PrescribedDisplacement).GetProperty(nameof(ConSteel.ModelObjects.Load.PrescribedDisplacement.LocalCoordinateSystem)), new Param_Plane
                 {
                     Name = Strings.Loads.PrescribedDisplacement.CoordinateSys_Name,
                     NickName = Strings.Loads.PrescribedDisplacement.CoordinateSys_NickName,

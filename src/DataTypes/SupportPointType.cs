@@ -62,7 +62,7 @@ namespace TeldaVel.DataTypes
             ));
             parameters.Add(new ConSteelPropertyParameter(
                 typeof(ConSteel.ModelObjects.Structural.SupportPoint).GetProperty(nameof(ConSteel.ModelObjects.Structural.SupportPoint.LocalCoordinateSystem)),
-                new EnumParam<eLoadDirectionType>(eLoadDirectionType.GlobalXYZ)
+                new Param_Plane
                 {
                     Name = Resources.Strings.Struct.SupportPoint.LocalCoordinateSystem_Name,
                     NickName = Resources.Strings.Struct.SupportPoint.LocalCoordinateSystem_NickName,

@@ -92,7 +92,7 @@ namespace TeldaVel.DataTypes
       new ConSteelPropertyParameter
       (
         typeof(SurfaceLoad).GetProperty(nameof(SurfaceLoad.LocalCoordinateSystem)),
-        new EnumParam<eLoadDirectionType>(default(eLoadDirectionType))
+        new Param_Plane
          {
            Name        = Resources.Strings.Loads.SurfaceLoad.LocalCoordinateSystem_Name,
            NickName    = Resources.Strings.Loads.SurfaceLoad.LocalCoordinateSystem_NickName,
@@ -206,7 +206,7 @@ namespace TeldaVel.DataTypes
       new ConSteelPropertyParameter
       (
         typeof(LinearSurfaceLoad).GetProperty(nameof(LinearSurfaceLoad.LocalCoordinateSystem)),
-        new EnumParam<eLoadDirectionType>(default(eLoadDirectionType))
+        new Param_Plane
          {
            Name        = Resources.Strings.Loads.SurfaceLoad.LocalCoordinateSystem_Name,
            NickName    = Resources.Strings.Loads.SurfaceLoad.LocalCoordinateSystem_NickName,
